@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[System.Serializable]
+public class RagdollScript : MonoBehaviour {
+
+	public float startTime;
+	public float destroyTime = 10;
+
+	// Use this for initialization
+	public override void Start () {
+		startTime = Time.time;
+	}
+	
+	// Update is called once per frame
+	public override void Update () {
+		if (Time.time - startTime > destroyTime) {
+			Destroy(gameObject);
+		}
+	}
+}

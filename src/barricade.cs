@@ -1,0 +1,30 @@
+using UnityEngine;
+
+[System.Serializable]
+public class barricade : MonoBehaviour {
+
+	private bool done;
+
+	public barricade() {
+
+	}
+
+	// Use this for initialization
+	public override void Start () {
+		renderer.enabled=false;
+		collider.enabled=false;
+		done = false;
+	}
+	
+	// Update is called once per frame
+	public override void Update () {
+		bool foo = true;
+		if (!done && Boss.begin == foo) {
+			renderer.enabled=true;
+			collider.enabled=true;
+			done = true;
+		} else if (Boss.defeated) {
+			Destroy(gameObject);
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+[System.Serializable]
+public class bulletScript : MonoBehaviour {
+
+	public float initialTime;
+	public float currentTime;
+	public int lifeSpan = 10;
+
+	// Use this for initialization
+	public override void Start () {
+		initialTime = Time.time;
+	}
+	
+	// Update is called once per frame
+	public override void Update () {
+		currentTime = Time.time - initialTime;
+		if (currentTime >= lifeSpan)
+			Destroy(gameObject);
+	}
+}
