@@ -4,9 +4,8 @@ public class GiveUpScript : MonoBehaviour {
 	
 	
 	void OnTriggerEnter(Collider other){
-		// Only the Player-tagged collider counts. That object needs both NerdScript and Seeker, or
-		// the casts yield null.
-		if (other.gameObject.tag == "Player") {
+		// Only the Nerd-tagged collider counts: the nerd trips and stops following his path.
+		if (other.gameObject.tag == "Nerd") {
 			((NerdScript) other.gameObject.GetComponent(typeof(NerdScript))).giveUp = true; 	
 			((Seeker) other.gameObject.GetComponent(typeof(Seeker))).enabled = false;
 		}

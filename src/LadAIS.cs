@@ -559,7 +559,7 @@ public class LadAIS : MonoBehaviour
 
 	public virtual void ThrowBullet()
 	{
-		projectile = UnityEngine.Random.Range(0, bullet.Length - 1);
+		projectile = UnityEngine.Random.Range(0, bullet.Length);
 		GameObject thrownProj = (GameObject)Instantiate(bullet[projectile], bulletSpawn.transform.position, bulletSpawn.transform.rotation);
 		// The default force mode applies throwSpeed for one physics step, so launch speed falls as
 		// projectile mass rises.

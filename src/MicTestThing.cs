@@ -3,7 +3,7 @@ using UnityEngine;
 public class MicTestThing : MonoBehaviour
 {
 	
-	public static int SAMPLECOUNT;
+	public static int SAMPLECOUNT = 1024;
 	public static float REFVALUE = 0.1f;
 	public static float THRESHOLD = 0.02f;
 	

@@ -12,13 +12,13 @@ public class PulledObject : MonoBehaviour {
 	private bool timeSet = false;
 
 	// Use this for initialization
-	public override void Start () {
+	public void Start () {
 		light0 = (GameObject) Instantiate(lightPrefab, transform.position, transform.rotation);
 		light0.transform.parent = transform;
 	}
 	
 	// Update is called once per frame
-	public override void Update () {
+	public void Update () {
 		// IF FIRST FROZEN
 		if (!timeSet && light0 == null) {
 			light0 = (GameObject) Instantiate(lightPrefab, transform.position, transform.rotation);

@@ -7,12 +7,12 @@ public class RagdollScript : MonoBehaviour {
 	public float destroyTime = 10;
 
 	// Use this for initialization
-	public override void Start () {
+	public void Start () {
 		startTime = Time.time;
 	}
 	
 	// Update is called once per frame
-	public override void Update () {
+	public void Update () {
 		if (Time.time - startTime > destroyTime) {
 			Destroy(gameObject);
 		}

@@ -31,7 +31,7 @@ public class RealMicAnalysis : MonoBehaviour {
     public Rect position;
 
     // load the crosshair textures upon starting
-    public override void Awake()
+    public void Awake()
     {
         if (!crosshairTexture)
             crosshairTexture = (Texture2D)Resources.Load("crosshair1", typeof(Texture2D));
@@ -41,14 +41,14 @@ public class RealMicAnalysis : MonoBehaviour {
             crosshairScreechTexture = (Texture2D)Resources.Load("crosshairScreech", typeof(Texture2D));
     }
 
-    public override void Start()
+    public void Start()
     {
         charging = false;
         Component[] sources = GetComponents(typeof(AudioSource));
         audio2 = (AudioSource)sources[1];
     }
 
-    public override void Update()
+    public void Update()
     {
         // make crosshair positioned in center of window
         position = new Rect((Screen.width - crosshairTexture.width) / 2, (Screen.height - crosshairTexture.height) / 2, crosshairTexture.width, crosshairTexture.height);
@@ -116,7 +116,7 @@ public class RealMicAnalysis : MonoBehaviour {
         }
     }
 
-    public override void playPushSound() {
+    public void playPushSound() {
         if (audio2.clip != pushSound)
             audio2.clip = pushSound;
         if (!audio2.isPlaying)
@@ -125,7 +125,7 @@ public class RealMicAnalysis : MonoBehaviour {
     }
 
     // cross hair changes colour and shape depending on sound volume
-    public override void OnGUI()
+    public void OnGUI()
     {
         float rawOpacity = (dbValue - minVol) / (maxVol - minVol);
 

@@ -21,11 +21,11 @@ public class Screech : MonoBehaviour {
 	public float maxSize;
 	
 	// Use this for initialization
-	public override void Start () {
+	public void Start () {
 	}
 	
 	// Update is called once per frame
-	public override void Update () {
+	public void Update () {
 
 		if (stopCharge) {
 			charge = false;

@@ -15,18 +15,18 @@ public class ScreechSphere : MonoBehaviour {
 	public GameObject lightPrefab;
 	
 	// find the player and reset the enemy lists
-	public override void Start () {
+	public void Start () {
 		player = GameObject.FindGameObjectWithTag("Player").transform;
 		enemies = new Array();
 		lights = new Array();
 	}
 	
 	// Update is called once per frame
-	public override void Update () {
+	public void Update () {
 	}
 
 	// identifies enemies that enter the sphere
-	public override void OnTriggerEnter(Collider other) {
+	public void OnTriggerEnter(Collider other) {
 		if (other.transform.root.gameObject != null) {
 			GameObject go = other.transform.root.gameObject;	
 			if ((go.tag == "Laddy" || go.tag == "Rugby")) {
@@ -37,12 +37,12 @@ public class ScreechSphere : MonoBehaviour {
 	}
 
 	// adds enemies that entered the sphere after it was activated
-	public override void AddEnemy(GameObject go) {
+	public void AddEnemy(GameObject go) {
 		enemies.push(go);
 	}
 
 	
-	public override void Pop() {
+	public void Pop() {
 		Vector3 explosionPos = transform.position;
 		float explosionRadius = transform.localScale.x;
 		Collider[] colliders = Physics.OverlapSphere(explosionPos, explosionRadius);

@@ -10,14 +10,14 @@ public class barricade : MonoBehaviour {
 	}
 
 	// Use this for initialization
-	public override void Start () {
+	public void Start () {
 		renderer.enabled=false;
 		collider.enabled=false;
 		done = false;
 	}
 	
 	// Update is called once per frame
-	public override void Update () {
+	public void Update () {
 		bool foo = true;
 		if (!done && Boss.begin == foo) {
 			renderer.enabled=true;

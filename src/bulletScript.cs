@@ -8,12 +8,12 @@ public class bulletScript : MonoBehaviour {
 	public int lifeSpan = 10;
 
 	// Use this for initialization
-	public override void Start () {
+	public void Start () {
 		initialTime = Time.time;
 	}
 	
 	// Update is called once per frame
-	public override void Update () {
+	public void Update () {
 		currentTime = Time.time - initialTime;
 		if (currentTime >= lifeSpan)
 			Destroy(gameObject);

@@ -7,12 +7,12 @@ public class cutsceneCamera : MonoBehaviour {
 		
 	}
 	
-	public override void Start() {
+	public void Start() {
 		gameObject.active = false;
 	}
 	
 	
-	public override void Update() {
+	public void Update() {
 	
 	}
 }

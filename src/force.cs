@@ -26,14 +26,14 @@ public class force : MonoBehaviour {
 	private int lastTime = 0;
 
 	// set static ignore collisions
-	public override void Start() {
+	public void Start() {
 		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Sphere"), LayerMask.NameToLayer("Obstacles"));
 		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Sphere"), LayerMask.NameToLayer("Ground"));
 		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Sphere"), LayerMask.NameToLayer("large"));
 	}
 	
 	// Raycast to actuate actions upon
-	public override void Update () {
+	public void Update () {
 		bool bar = true;
 
 		Debug.DrawRay(transform.position, transform.forward*distance, Color.white);
@@ -101,7 +101,7 @@ public class force : MonoBehaviour {
 	}
 
 	// apply the force to the pulled objects
-	public override void PushCurrentObj(Rigidbody rb) {
+	public void PushCurrentObj(Rigidbody rb) {
 		int pushMult;
 
 		if (rb.gameObject.tag == "light" || rb.gameObject.tag == "bullet") {

@@ -23,11 +23,11 @@ public class forceOLD : MonoBehaviour {
 	private int sphereLife = 1;
 	private int lastTime = 0;
 
-	public override void Start() {
+	public void Start() {
 	}
 
 	// Raycast to actuate actions upon
-	public override void Update () {
+	public void Update () {
 		bool bar = true;
 
 		Debug.DrawRay(transform.position, transform.forward*distance, Color.white);
@@ -70,7 +70,7 @@ public class forceOLD : MonoBehaviour {
 	}
 
 	// apply the force to the pulled objects
-	public override void PushCurrentObj(Rigidbody rb) {
+	public void PushCurrentObj(Rigidbody rb) {
 		// UNSET perks
 		forcePull.grabbedObj = null;
 		forcePull.hasObj = false;

@@ -20,7 +20,7 @@ public class forcePull : MonoBehaviour {
 
 	public GameObject lightPrefab;
 
-	public override void Start() {
+	public void Start() {
 		hasObj = false;
 		firstPull = false;
 	}
@@ -28,7 +28,7 @@ public class forcePull : MonoBehaviour {
 
 	// Update is called once per frame
 	// Raycast to actuate actions upon
-	public override void Update () {
+	public void Update () {
 		bool bar = true;
 		
 		Debug.DrawRay(transform.position, transform.forward*distance, Color.white);
@@ -58,7 +58,7 @@ public class forcePull : MonoBehaviour {
 	}
 	
 	// hold an object in from of the player
-	public override void HoldObj(Rigidbody rb) {
+	public void HoldObj(Rigidbody rb) {
 		if (Vector3.Distance(transform.position, rb.transform.position) < radius &&
 			rb.tag != "Laddy" && rb.tag != "Rugby" && rb.tag != "large" && rb.tag != "Nerd" &&
 			rb.tag != "Wall" && rb.tag != "Bus" && rb.tag != "DLad" && rb.tag != "DNerd" &&

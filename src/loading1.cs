@@ -8,12 +8,12 @@ public class loading1 : MonoBehaviour {
 	public loading1() {
 	}
 	// Use this for initialization
-	public override void Start () {
+	public void Start () {
 		startTime = Time.time;
 	}
 	
 	// Update is called once per frame
-	public override void Update () {
+	public void Update () {
 		
 		if (Time.time - startTime > 3)
 			Application.LoadLevel(2);

@@ -4,12 +4,12 @@ using UnityEngine;
 public class simpleBarrier : MonoBehaviour {
 
 	// Use this for initialization
-	public override void Start () {
+	public void Start () {
 		
 	}
 	
 	// Update is called once per frame
-	public override void Update () {
+	public void Update () {
 		if (PullDoor.opened) {
 			Destroy(gameObject);
 		}

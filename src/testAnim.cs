@@ -8,12 +8,12 @@ public class testAnim : MonoBehaviour {
 	public testAnim() {
 	
 	}
-	public override void Start()
+	public void Start()
 	{
 		animation.Play("idle");
 	}
 
-    public override void Update()
+    public void Update()
 	{		
 		if (Input.GetKey(KeyCode.W))
 		{

@@ -12,7 +12,7 @@ public class testAnimMixing : MonoBehaviour {
 		
 	}
 	
-	public override void Start() 
+	public void Start() 
 {
 		
 		
@@ -20,7 +20,7 @@ public class testAnimMixing : MonoBehaviour {
 		animation.Play("idle"+(@string));
 	}
 
-    public override void Update()
+    public void Update()
 	{	
 		if (Input.GetMouseButton(0)) { 
 			{
