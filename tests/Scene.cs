@@ -43,6 +43,16 @@ static class Scene
 		return g.AddComponent<Rigidbody>();
 	}
 
+	// the player: a body tagged Player with its camera inside it, looking along +z; gives the camera
+	public static GameObject Player(Vector3 at)
+	{
+		Rigidbody body = Body("player", at, "Player", radius: 1);
+		body.isKinematic = true;
+		GameObject cam = Make("Main Camera", at + new Vector3(0, 0.6f, 0), "MainCamera", body.gameObject);
+		cam.With<Camera>();
+		return cam;
+	}
+
 	public static T With<T>(this GameObject g) where T : Component { return g.AddComponent<T>(); }
 
 	public static AudioClip Clip(string name) { return new AudioClip(name, 0.5f); }
