@@ -29,8 +29,9 @@ static class Scene
 	public static GameObject Make(string name, Vector3 position, string tag = "Untagged", GameObject parent = null)
 	{
 		GameObject g = new GameObject(name) { tag = tag };
-		if (parent != null) g.transform.parent = parent.transform;
 		g.transform.position = position;
+		if (parent != null) g.transform.parent = parent.transform;
+		g.transform.localRotation = Quaternion.identity;
 		return g;
 	}
 
