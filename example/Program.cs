@@ -78,7 +78,7 @@ static class Program
 		return p;
 	}
 
-	static AudioClip[] Sounds(string name) { return new[] { new AudioClip(name, 0.5f) }; }
+	static AudioClip[] Sounds(string name) { return new[] { Host.AudioClip(name, 0.5f) }; }
 
 	// what the level's scene holds: the player rig, the microphone, ground, a barrel and the enemies ahead
 	static void Level()
@@ -98,9 +98,9 @@ static class Program
 		cam.AddComponent<AudioSource>();
 		cam.AddComponent<AudioSource>();
 		RealMicAnalysis voice = cam.AddComponent<RealMicAnalysis>();
-		voice.pushSound = new AudioClip("push", 1);
-		voice.screechSound = new AudioClip("screech", 1);
-		voice.ballPopSound = new AudioClip("pop", 1);
+		voice.pushSound = Host.AudioClip("push", 1);
+		voice.screechSound = Host.AudioClip("screech", 1);
+		voice.ballPopSound = Host.AudioClip("pop", 1);
 		cam.AddComponent<force>().spherePrefab = Prefab("sphere", "Sphere");
 		cam.AddComponent<forcePull>().lightPrefab = Host.Prefab("blue light");
 		GameObject screechSphere = Host.Prefab("screech sphere");
@@ -126,7 +126,7 @@ static class Program
 			lad.bullet = new[] { Prefab("ball", "Rugby"), Prefab("book", "light") };
 			foreach (GameObject thrown in lad.bullet) thrown.layer = LayerMask.NameToLayer("medium");
 			lad.shieldObj = Make("shield", g.transform.position, "Untagged", g);
-			AnimationClip throwClip = new AnimationClip { length = 0.6f };
+			AnimationClip throwClip = Host.AnimationClip("throw", 0.6f, WrapMode.Default);
 			throwClip.AddEvent(new AnimationEvent { functionName = "ThrowBullet", time = 0.3f });
 			g.animation.AddClip(throwClip, "Lad1_throw1");
 		}

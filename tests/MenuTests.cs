@@ -24,7 +24,7 @@ public class MenuTests
 		Scene.Make("menu", Vector3.zero).With<MainScreen>().guiSkin = new GUISkin();
 		MicHandle.dbValue = -50;
 		Host.Frame();
-		Assert.Equal(new Rect(345, 242, 300, 80), GUI.drawn.Find(d => d.content == "whiteText" && d.rect.x == 345).rect);
+		Assert.Equal(new Rect(345, 242, 300, 80), Host.drawn.Find(d => d.content == "whiteText" && d.rect.x == 345).rect);
 		Drag(470, 535, 250);
 		Scene.Click(800, 610);
 		Assert.Equal(-70, RealMicAnalysis.minVol);
@@ -57,7 +57,7 @@ public class MenuTests
 		cam.transform.parent.gameObject.With<PlayerMovementScript>();
 		Scene.Make("pause", Vector3.zero).With<PauseScreen>().guiSkin = new GUISkin();
 		Host.Frame();
-		Assert.Empty(GUI.drawn);
+		Assert.Empty(Host.drawn);
 		Host.SetKey(KeyCode.Escape, true);
 		Host.Frame();
 		Host.SetKey(KeyCode.Escape, false);
@@ -75,7 +75,7 @@ public class MenuTests
 		Assert.True(look.enabled);
 		Assert.False(PlayerMovementScript.isPaused);
 		Assert.Equal(1, Time.timeScale);
-		Assert.Empty(GUI.drawn);
+		Assert.Empty(Host.drawn);
 
 		Host.SetKey(KeyCode.Escape, true);
 		Host.Frame();
@@ -100,8 +100,8 @@ public class MenuTests
 		Host.SetMousePosition(185, 600);
 		Host.SetMouseButton(0, true);
 		Host.Frame();
-		Assert.Equal(new Rect(100, 100, 100, 40), GUI.drawn[1].rect);
-		Assert.True(GUI.drawn.Exists(d => d.rect.Equals(new Rect(100, 300, 350, 20))));
+		Assert.Equal(new Rect(100, 100, 100, 40), Host.drawn[1].rect);
+		Assert.True(Host.drawn.Exists(d => d.rect.Equals(new Rect(100, 300, 350, 20))));
 		Host.SetMousePosition(150, 600);
 		Host.Frame();
 		Host.SetMouseButton(0, false);

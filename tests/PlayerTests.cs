@@ -49,13 +49,13 @@ public class PlayerTests
 		Host.Run(0.4f);
 		Assert.Equal(Quaternion.identity, look.joint1.localRotation);
 		Host.Run(0.5f);
-		Assert.Equal(360 - 72, look.joint1.localEulerAngles.z, 1);
-		Assert.Equal(18, look.joint2.localEulerAngles.z, 1);
+		Assert.Equal(360 - 72, look.joint1.localRotation.eulerAngles.z, 1);
+		Assert.Equal(18, look.joint2.localRotation.eulerAngles.z, 1);
 		Assert.InRange(player.transform.eulerAngles.y, 30, 40);
 		look.mouseEnabled = false;
 		Host.SetAxis("Mouse Y", 5);
 		Host.Run(0.5f);
-		Assert.Equal(18, look.joint2.localEulerAngles.z, 1);
+		Assert.Equal(18, look.joint2.localRotation.eulerAngles.z, 1);
 	}
 
 	[Fact]
@@ -132,12 +132,12 @@ public class PlayerTests
 		GameObject lad = Scene.Body("laddy", new Vector3(0, 1, 15), "Laddy", "Laddy").gameObject;
 		Host.Run(26);
 		Assert.True(nerd.animation.IsPlaying("bullied1"));
-		int sounds = AudioSource.sounded.Count;
+		int sounds = Host.sounded.Count;
 		Assert.True(sounds > 0);
 		lad.SetActive(false);
 		Host.Frames(2);
 		Assert.True(nerd.animation.IsPlaying("waving"));
-		Assert.Equal(sounds + 1, AudioSource.sounded.Count);
+		Assert.Equal(sounds + 1, Host.sounded.Count);
 		Host.Run(1);
 		Assert.Equal(100, PlayerHealth.originalHealth);
 		player.transform.position = new Vector3(0, 1, 3.5f);
@@ -148,9 +148,9 @@ public class PlayerTests
 		Assert.False(PlayerHealth.displayText);
 		Host.Run(0.2f);
 		Assert.True(PlayerHealth.displayText);
-		Assert.Equal(sounds + 4, AudioSource.sounded.Count);
+		Assert.Equal(sounds + 4, Host.sounded.Count);
 		Host.Frame();
-		Assert.True(Scene.Drew("The nerd is off to the bus!"));
+		Assert.True(Scene.Drew("The nerd is off to the bus!") && Scene.Drew("instruction1"));
 		Host.Run(2.5f);
 		Assert.True(nerd.transform.position.z > 25);
 		Host.Run(1);

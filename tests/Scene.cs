@@ -56,19 +56,19 @@ static class Scene
 
 	public static T With<T>(this GameObject g) where T : Component { return g.AddComponent<T>(); }
 
-	public static AudioClip Clip(string name) { return new AudioClip(name, 0.5f); }
+	public static AudioClip Clip(string name) { return Host.AudioClip(name, 0.5f); }
 	public static AudioClip[] Clips(string name) { return new[] { Clip(name) }; }
 
 	public static AnimationClip Anim(string name, float length, WrapMode wrap = WrapMode.Default, string eventName = null, float eventTime = 0)
 	{
-		AnimationClip clip = new AnimationClip { name = name, length = length, wrapMode = wrap };
+		AnimationClip clip = Host.AnimationClip(name, length, wrap);
 		if (eventName != null) clip.AddEvent(new AnimationEvent { functionName = eventName, time = eventTime });
 		return clip;
 	}
 
-	public static bool Drew(string content) { return GUI.drawn.Any(d => d.content == content); }
-	public static Drawn Drawing(string content) { return GUI.drawn.Last(d => d.content == content); }
-	public static bool Sounded(AudioClip clip) { return AudioSource.sounded.Any(s => s.Value == clip); }
+	public static bool Drew(string content) { return Host.drawn.Any(d => d.content == content); }
+	public static Host.Drawn Drawing(string content) { return Host.drawn.Last(d => d.content == content); }
+	public static bool Sounded(AudioClip clip) { return Host.sounded.Any(s => s.Value == clip); }
 
 	// the mouse at a point of the GUI (y down), pressed for a frame and let go
 	public static void Click(float x, float y)

@@ -54,12 +54,12 @@ public class VoiceTests
 		readout.samples = new float[1024];
 		readout.spectrum = new float[1024];
 		Host.Run(0.2f);
-		string box = GUI.drawn[0].content;
+		string box = Host.drawn[0].content;
 		Assert.StartsWith("Volume (dB): 10.", box);
 		Assert.DoesNotContain("NaN", box);
 		Assert.InRange(readout.pitchValue, 416, 464);
 		Host.Run(0.5f);
-		Assert.Equal(2, AudioSource.sounded.Count);
+		Assert.Equal(2, Host.sounded.Count);
 	}
 
 	[Fact]
@@ -79,9 +79,9 @@ public class VoiceTests
 		Assert.True(forcePull.toPull);
 		Assert.Equal(30 / 7f, forcePull.pullForce, 4);
 		Assert.Same(voice.screechSound, audio2.clip);
-		Assert.Equal("crosshairPull", GUI.drawn[0].content);
-		Assert.Equal(new Rect(608, 328, 64, 64), GUI.drawn[0].rect);
-		Assert.Equal(30 / 44f, GUI.drawn[0].color.a, 4);
+		Assert.Equal("crosshairPull", Host.drawn[0].content);
+		Assert.Equal(new Rect(608, 328, 64, 64), Host.drawn[0].rect);
+		Assert.Equal(30 / 44f, Host.drawn[0].color.a, 4);
 
 		Host.SetMouseButton(0, false);
 		Host.Frame();
@@ -89,7 +89,7 @@ public class VoiceTests
 		Assert.False(force.toSphere);
 		Assert.Equal(10, force.pushForce, 4);
 		Assert.Same(voice.pushSound, audio2.clip);
-		Assert.Equal("crosshair1", GUI.drawn[0].content);
+		Assert.Equal("crosshair1", Host.drawn[0].content);
 		MicHandle.dbValue = -18;
 		Host.Frame();
 		Assert.True(force.toSphere);
@@ -102,7 +102,7 @@ public class VoiceTests
 		Host.SetMouseButton(1, true);
 		Host.Frame();
 		Assert.False(Screech.charge);
-		Assert.Equal("crosshairScreech", GUI.drawn[0].content);
+		Assert.Equal("crosshairScreech", Host.drawn[0].content);
 		MicHandle.dbValue = -30;
 		Host.Frame();
 		Assert.True(Screech.charge);

@@ -16,7 +16,7 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		public float length = 1;
+		public float length { get; internal set; } = 1;
 		public WrapMode wrapMode;
 		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
 

@@ -11,14 +11,14 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length;
+		public float length { get; private set; }
 		internal float[] data;
 		internal int frequency = 44100;
 
-		// blank art of a length, or samples at a rate (the host's)
-		public AudioClip(string name, float length) { this.name = name; this.length = length; }
+		// blank art of a length, or samples at a rate
+		internal AudioClip(string name, float length) { this.name = name; this.length = length; }
 
-		public AudioClip(string name, float[] samples, int frequency) : this(name, samples.Length / (float)frequency)
+		internal AudioClip(string name, float[] samples, int frequency) : this(name, samples.Length / (float)frequency)
 		{
 			data = samples;
 			this.frequency = frequency;
@@ -36,7 +36,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public static readonly List<KeyValuePair<AudioSource, AudioClip>> sounded = new List<KeyValuePair<AudioSource, AudioClip>>();
 		const int OutputRate = 48000;
 
 		public AudioClip clip;
@@ -61,7 +60,7 @@ namespace UnityEngine
 			if (!enabled || !clip) return;
 			playing = true;
 			playStart = Host.realTime + delay / 44100f;
-			sounded.Add(new KeyValuePair<AudioSource, AudioClip>(this, clip));
+			Host.sounded.Add(new KeyValuePair<AudioSource, AudioClip>(this, clip));
 		}
 
 		public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1); }
@@ -70,7 +69,7 @@ namespace UnityEngine
 		{
 			if (!enabled || !oneShot) return;
 			oneShotEnd = Math.Max(oneShotEnd, Host.realTime + oneShot.length);
-			sounded.Add(new KeyValuePair<AudioSource, AudioClip>(this, oneShot));
+			Host.sounded.Add(new KeyValuePair<AudioSource, AudioClip>(this, oneShot));
 		}
 
 		public void Stop()

@@ -6,21 +6,11 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public class Drawn
-	{
-		public Rect rect;
-		public string content;
-		public Color color;
-
-		public override string ToString() { return content + " " + rect + " " + color; }
-	}
-
 	public static class GUI
 	{
-		public static readonly List<Drawn> drawn = new List<Drawn>();
 		public static Color color = Color.white;
 
-		static void Record(Rect rect, string content) { drawn.Add(new Drawn { rect = rect, content = content, color = color }); }
+		static void Record(Rect rect, string content) { Host.drawn.Add(new Host.Drawn { rect = rect, content = content, color = color }); }
 
 		public static void DrawTexture(Rect position, Texture image)
 		{

@@ -1,6 +1,7 @@
 // Stand-in for the Unity 4 engine (UnityEngine): the frame loop, time, input and Application.
 // Host is no Unity API: it is this stand-in's own class, the host's controls (run frames, reset the scene, feed
-// keys, mouse, axes and the microphone's WAV file, say which level is loaded, read what sounded and what was drawn).
+// keys, mouse, axes, contacts and the microphone's WAV file, make prefabs and clips, say which level is loaded,
+// read what sounded and what was drawn).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +19,8 @@ namespace UnityEngine
 		public static readonly List<string> errors = new List<string>();
 		public static Action<string> log = Console.WriteLine;
 
+		public static readonly List<KeyValuePair<AudioSource, AudioClip>> sounded = new List<KeyValuePair<AudioSource, AudioClip>>();
+		public static readonly List<Drawn> drawn = new List<Drawn>();
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static bool makingPrefab;
 		static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
@@ -39,8 +42,8 @@ namespace UnityEngine
 			Application.loadedLevel = 0;
 			Application.loadedLevelName = "";
 			Random.generator = new System.Random(1);
-			AudioSource.sounded.Clear();
-			GUI.drawn.Clear();
+			sounded.Clear();
+			drawn.Clear();
 			Physics.Clear();
 		}
 
@@ -54,6 +57,24 @@ namespace UnityEngine
 		public static void SetMouseButton(int button, bool down) { Input.Set(Input.buttons, button, down); }
 		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
 		public static void SetMousePosition(float x, float y) { Input.mousePosition = new Vector3(x, y, 0); }
+
+		// what an OnGUI pass drew: a texture's name or a text
+		public class Drawn
+		{
+			public Rect rect;
+			public string content;
+			public Color color;
+
+			public override string ToString() { return content + " " + rect + " " + color; }
+		}
+
+		// clips of the host's art: blank sound of a length; an animation of a length
+		public static AudioClip AudioClip(string name, float seconds) { return new AudioClip(name, seconds); }
+
+		public static AnimationClip AnimationClip(string name, float length, WrapMode wrapMode)
+		{
+			return new AnimationClip { name = name, length = length, wrapMode = wrapMode };
+		}
 
 		// a prefab: an object kept out of the scene, for Instantiate to copy
 		public static GameObject Prefab(string name)
@@ -76,7 +97,7 @@ namespace UnityEngine
 		public static void Run(float seconds)
 		{
 			float end = Time.time + seconds;
-			for (int guard = 0; Time.time < end - 1e-4f && guard < 1000000; guard++) Frame();
+			do Frame(); while (Time.time < end - 1e-4f && Time.timeScale > 0); // paused, game time stands still
 		}
 
 		public static void Frame()
@@ -101,7 +122,7 @@ namespace UnityEngine
 			Each("Update");
 			foreach (Animation a in Live<Animation>()) a.Advance(Time.deltaTime);
 			Each("LateUpdate");
-			GUI.drawn.Clear();
+			drawn.Clear();
 			GUI.color = Color.white;
 			Each("OnGUI");
 			EndFrame();

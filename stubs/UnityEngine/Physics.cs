@@ -38,7 +38,6 @@ namespace UnityEngine
 	{
 		public float mass = 1;
 		public bool isKinematic;
-		public bool useGravity = true;
 		public Vector3 velocity = Vector3.zero;
 
 		public void AddForce(Vector3 force, ForceMode mode)
