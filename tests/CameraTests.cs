@@ -2,10 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // job 20: mouse look
-public class CameraTests
+public class CameraTests : SceneTest
 {
-	public CameraTests() { Scene.Reset(); }
-
 	[Fact]
 	public void FpsLookTurnsTheCameraAndStopsPitchAt90()
 	{

@@ -2,10 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // job 23: cutscenes
-public class CutsceneTests
+public class CutsceneTests : SceneTest
 {
-	public CutsceneTests() { Scene.Reset(); }
-
 	[Fact]
 	public void LoadingScreenLoadsSchoolAfterThreeSeconds()
 	{

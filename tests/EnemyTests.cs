@@ -2,13 +2,12 @@ using UnityEngine;
 using Xunit;
 
 // jobs 11 to 17: the enemies
-public class EnemyTests
+public class EnemyTests : SceneTest
 {
 	readonly GameObject cam;
 
 	public EnemyTests()
 	{
-		Scene.Reset();
 		cam = Scene.Player(new Vector3(0, 1, 0));
 	}
 
@@ -207,7 +206,7 @@ public class EnemyTests
 	[Fact]
 	public void MeatheadIntroTauntsChargesInSlowMotionAndFallsToASphere()
 	{
-		MouseLookScript look = cam.With<MouseLookScript>();
+		MouseLookScript look = Scene.Look(cam);
 		cam.With<SmoothLookAt>();
 		GameObject g = Enemy("meathead", 0, "Rugby");
 		g.transform.position = new Vector3(10, 1, 10);
@@ -247,7 +246,7 @@ public class EnemyTests
 	[Fact]
 	public void BossFightBeginsWhenSeenAndEndsAtTheBarrierWithTheCredits()
 	{
-		cam.With<MouseLookScript>();
+		Scene.Look(cam);
 		Scene.Make("pause", Vector3.zero).With<PauseScreen>();
 		GameObject wall = Scene.Make("barricade", At(-5));
 		wall.With<Renderer>();

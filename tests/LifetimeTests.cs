@@ -2,10 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // job 25: lifetimes and props
-public class LifetimeTests
+public class LifetimeTests : SceneTest
 {
-	public LifetimeTests() { Scene.Reset(); }
-
 	[Fact]
 	public void ProjectilesAndRagdollsGoAfterTheirTime()
 	{

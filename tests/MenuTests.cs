@@ -2,10 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // jobs 1 to 3: the main menu, the pause menu and the old calibration overlay
-public class MenuTests
+public class MenuTests : SceneTest
 {
-	public MenuTests() { Scene.Reset(); }
-
 	// drags with the left button from one GUI x to another at a GUI y
 	static void Drag(float from, float to, float y)
 	{
@@ -53,7 +51,7 @@ public class MenuTests
 	public void EscapePausesAndResumeCommitsTheSlidersAndUnpauses()
 	{
 		GameObject cam = Scene.Player(new Vector3(0, 1, 0));
-		MouseLookScript look = cam.With<MouseLookScript>();
+		MouseLookScript look = Scene.Look(cam);
 		cam.transform.parent.gameObject.With<PlayerMovementScript>();
 		Scene.Make("pause", Vector3.zero).With<PauseScreen>().guiSkin = new GUISkin();
 		Host.Frame();
@@ -90,7 +88,7 @@ public class MenuTests
 	[Fact]
 	public void OldOverlayWritesItsSlidersOnResumeAndLoadsLevels()
 	{
-		MouseLookScript look = Scene.Player(new Vector3(0, 1, 0)).With<MouseLookScript>();
+		MouseLookScript look = Scene.Look(Scene.Player(new Vector3(0, 1, 0)));
 		look.enabled = false;
 		PauseScreenOLD old = Scene.Make("old", Vector3.zero).With<PauseScreenOLD>();
 		old.whiteTexture = (Texture2D)Resources.Load("whiteText", typeof(Texture2D));

@@ -2,29 +2,20 @@ using UnityEngine;
 using Xunit;
 
 // jobs 18 to 22: the nerd, the player's movement, look and animation, the previews
-public class PlayerTests
+public class PlayerTests : SceneTest
 {
 	readonly GameObject cam, player;
 
 	public PlayerTests()
 	{
-		Scene.Reset();
 		cam = Scene.Player(new Vector3(0, 1, 0));
 		player = cam.transform.parent.gameObject;
-	}
-
-	MouseLookScript Look()
-	{
-		MouseLookScript look = cam.With<MouseLookScript>();
-		look.joint1 = Scene.Make("joint1", cam.transform.position, parent: player).transform;
-		look.joint2 = Scene.Make("joint2", cam.transform.position, parent: look.joint1.gameObject).transform;
-		return look;
 	}
 
 	[Fact]
 	public void MovementWalksOnTheLookYawUnlessParalysedAndKnowsTheGround()
 	{
-		Look();
+		Scene.Look(cam);
 		player.With<PlayerMovementScript>();
 		Scene.Body("ground", new Vector3(0, -100, 0), "Ground", "Ground", 100);
 		Host.SetKey(KeyCode.W, true);
@@ -42,7 +33,7 @@ public class PlayerTests
 	[Fact]
 	public void MouseLookWaitsThenBendsTheJointsAndTurnsThePlayer()
 	{
-		MouseLookScript look = Look();
+		MouseLookScript look = Scene.Look(cam);
 		player.With<PlayerMovementScript>();
 		Host.SetAxis("Mouse Y", -5);
 		Host.SetAxis("Mouse X", 1);

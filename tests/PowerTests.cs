@@ -2,13 +2,12 @@ using UnityEngine;
 using Xunit;
 
 // jobs 7 to 10 and the pulled door of job 25: the powers
-public class PowerTests
+public class PowerTests : SceneTest
 {
 	readonly GameObject cam;
 
 	public PowerTests()
 	{
-		Scene.Reset();
 		cam = Scene.Player(new Vector3(0, 1, 0));
 	}
 

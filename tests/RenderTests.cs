@@ -2,10 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // job 24: render helpers
-public class RenderTests
+public class RenderTests : SceneTest
 {
-	public RenderTests() { Scene.Reset(); }
-
 	[Fact]
 	public void LodPicksTheMeshByDistanceAndHidesPast60()
 	{

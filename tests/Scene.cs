@@ -8,6 +8,14 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+// each test starts from a reset scene, and no script may throw in it
+public abstract class SceneTest : IDisposable
+{
+	protected SceneTest() { Scene.Reset(); }
+
+	public void Dispose() { Assert.Empty(Host.errors); }
+}
+
 // builds in code what a scene would hold, and reads what the scripts did
 static class Scene
 {
@@ -52,6 +60,15 @@ static class Scene
 		GameObject cam = Make("Main Camera", at + new Vector3(0, 0.6f, 0), "MainCamera", body.gameObject);
 		cam.With<Camera>();
 		return cam;
+	}
+
+	// the camera's mouse look, its two joints beneath the player
+	public static MouseLookScript Look(GameObject cam)
+	{
+		MouseLookScript look = cam.With<MouseLookScript>();
+		look.joint1 = Make("joint1", cam.transform.position, parent: cam.transform.parent.gameObject).transform;
+		look.joint2 = Make("joint2", cam.transform.position, parent: look.joint1.gameObject).transform;
+		return look;
 	}
 
 	public static T With<T>(this GameObject g) where T : Component { return g.AddComponent<T>(); }

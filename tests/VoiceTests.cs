@@ -2,10 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // jobs 4 to 6 and the sounds of jobs 23 and 25
-public class VoiceTests
+public class VoiceTests : SceneTest
 {
-	public VoiceTests() { Scene.Reset(); }
-
 	static MicMagic Listen(string wav)
 	{
 		Host.microphone = wav;
