@@ -44,8 +44,9 @@ static class Program
 		{
 			Host.Run(1);
 			bool heard = MicHandle.dbValue > RealMicAnalysis.minVol;
-			Console.WriteLine(string.Format("{0}s: level {1:F1} dB, pitch {2:F0} Hz, power {3}; barrel {4:F1} m/s; {5}",
-				second, MicHandle.dbValue, MicHandle.pitchValue, heard ? power : "none (too quiet)", barrel.velocity.magnitude,
+			Console.WriteLine(string.Format("{0}s: level {1:F1} dB, pitch {2:F0} Hz, power {3}; barrel {4}; {5}",
+				second, MicHandle.dbValue, MicHandle.pitchValue, heard ? power : "none (too quiet)",
+				forcePull.grabbedObj == barrel ? "held" : barrel.velocity.magnitude.ToString("F1") + " m/s",
 				string.Join(", ", new[] { "laddy 1", "laddy 2", "meathead" }.Select(Enemy))));
 		}
 		return 0;
