@@ -222,14 +222,14 @@ namespace UnityEngine
 		}
 
 		// Instantiate: copies an object with its children and components' fields, references inside it made to point at the copy
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject source = original is GameObject g ? g : ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = CopyTree(source, map);
 			copy.name = source.name + "(Clone)";
-			if (position.HasValue) copy.transform.position = position.Value;
-			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			foreach (KeyValuePair<Object, Object> pair in map.ToList())
 				if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
 			foreach (GameObject part in copy.Tree())

@@ -35,8 +35,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object o, float t) { Host.DestroyLater(o, t); }
 
-		public static Object Instantiate(Object original) { return Host.Clone(original, null, null); }
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Host.Clone(original, position, rotation);
@@ -50,8 +48,6 @@ namespace UnityEngine
 		bool activeSelfValue = true;
 		public string tag = "Untagged";
 		public int layer;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -86,7 +82,6 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
-		public Component GetComponent(string type) { return GetComponent(Host.FindType(type)); }
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
 
@@ -137,7 +132,6 @@ namespace UnityEngine
 		public Component[] GetComponents(Type type) { return gameObject.GetComponents(type); }
 		public Component GetComponentInChildren(Type type) { return gameObject.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Animation animation { get { return gameObject.animation; } }

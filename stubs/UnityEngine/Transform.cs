@@ -70,7 +70,5 @@ namespace UnityEngine
 			Quaternion q = Quaternion.Euler(x, y, z);
 			rotation = relativeTo == Space.Self ? rotation * q : q * rotation;
 		}
-
-		public void Rotate(float x, float y, float z) { Rotate(x, y, z, Space.Self); }
 	}
 }
