@@ -113,7 +113,6 @@ namespace UnityEngine
 				foreach (MonoBehaviour b in fresh)
 				{
 					b.started = true;
-					if (!b.awoken) Awake(b);
 					Call(b, "Start", null);
 				}
 			}
@@ -177,11 +176,7 @@ namespace UnityEngine
 				if (b.started && !b.destroyed && b.enabled && b.gameObject.activeInHierarchy) Call(b, message, null);
 		}
 
-		internal static void Awake(MonoBehaviour b)
-		{
-			b.awoken = true;
-			Call(b, "Awake", null);
-		}
+		internal static void Awake(MonoBehaviour b) { Call(b, "Awake", null); }
 
 		internal static void Send(GameObject target, string message, object argument)
 		{
@@ -249,7 +244,7 @@ namespace UnityEngine
 			foreach (Component c in source.components.Skip(1).Where(c => !c.destroyed))
 				map[c] = copy.Attach((Component)Activator.CreateInstance(c.GetType(), true));
 			foreach (Transform child in source.transform.children)
-				((GameObject)CopyTree(child.gameObject, map)).transform.SetParentLocal(copy.transform);
+				CopyTree(child.gameObject, map).transform.SetParentLocal(copy.transform);
 			return copy;
 		}
 
@@ -270,7 +265,7 @@ namespace UnityEngine
 		static object Remap(object value, Dictionary<Object, Object> map)
 		{
 			if (value is Object o && map.TryGetValue(o, out Object mapped)) return mapped;
-			if (value is System.Array a && !(value is float[]) && a.GetType().GetElementType().IsSubclassOf(typeof(Object)))
+			if (value is System.Array a && a.GetType().GetElementType().IsSubclassOf(typeof(Object)))
 			{
 				System.Array copy = (System.Array)a.Clone();
 				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -103,7 +102,6 @@ namespace UnityEngine
 		}
 
 		public void SendMessage(string methodName) { Host.Send(this, methodName, null); }
-		public void SendMessage(string methodName, object value) { Host.Send(this, methodName, value); }
 
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
@@ -151,7 +149,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool awoken, started;
+		internal bool started;
 
 		public static void print(object message) { Debug.Log(message); }
 	}
