@@ -2,7 +2,6 @@
 // asks for, and plays a voice file as the microphone while holding the button of the power asked for.
 // usage: dotnet run --project example -- voice.wav [pull|screech]
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -156,28 +155,11 @@ static class Program
 		return string.Format("{0} {1} ({2})", name, health, state ?? "still");
 	}
 
-	// the length of a 16-bit PCM WAV file in seconds, -1 when it is missing or unreadable
+	// the length of the voice file in seconds, read as the microphone reads it; -1 when it is missing or unreadable
 	static float WavSeconds(string path)
 	{
-		try
-		{
-			using (BinaryReader r = new BinaryReader(File.OpenRead(path)))
-			{
-				if (new string(r.ReadChars(4)) != "RIFF" || r.ReadInt32() < 0 || new string(r.ReadChars(4)) != "WAVE") return -1;
-				int rate = 0, blockAlign = 0, bits = 0;
-				while (true)
-				{
-					string id = new string(r.ReadChars(4));
-					int size = r.ReadInt32();
-					if (id == "data") return bits == 16 && rate > 0 ? size / (float)(rate * blockAlign) : -1;
-					byte[] chunk = r.ReadBytes(size + (size & 1));
-					if (id != "fmt ") continue;
-					rate = BitConverter.ToInt32(chunk, 4);
-					blockAlign = BitConverter.ToInt16(chunk, 12);
-					bits = BitConverter.ToInt16(chunk, 14);
-				}
-			}
-		}
+		Host.microphone = path;
+		try { return UnityEngine.Microphone.Start(null, false, 1, 44100).length; }
 		catch (Exception) { return -1; }
 	}
 }
