@@ -15,9 +15,16 @@ public class PlayerHealth : MonoBehaviour {
 	[System.NonSerialized]
 	public static bool displayText = false;
 
+	//a level's player starts with a clear screen
+	void Awake () {
+		alpha = 0;
+	}
+
 	// Use this for initialization
 	void Start () {
-		showInstruct = 1;
+		//instruction 1 comes before the first pull, so only where the player has the pull
+		if (GetComponentInChildren(typeof(forcePull)))
+			showInstruct = 1;
 	}
 
 	void OnGUI () {

@@ -17,6 +17,7 @@ public class PlayerMovementScript : MonoBehaviour {
 	void Start () {
 		mouseLook = (MouseLookScript) GetComponentInChildren(typeof(MouseLookScript));
 		isPaused = false;
+		Time.timeScale = 1;
 	}
 
 	// Update is called once per frame

@@ -62,6 +62,12 @@ public class CutsceneTests : SceneTest
 		Assert.Empty(Host.loadRequests);
 		Host.Run(0.2f);
 		Assert.Equal(7, Host.loadRequests[0]);
+		Assert.False(Scene.Drew("instruction1"));
+
+		Host.SetLevel(7, "School");
+		Scene.Make("player", Vector3.zero).With<PlayerHealth>();
+		Host.Frame();
+		Assert.Equal(0, PlayerHealth.alpha);
 	}
 
 	[Fact]

@@ -83,6 +83,15 @@ public class MenuTests : SceneTest
 		Assert.Equal(new[] { 1, 0 }, Host.loadRequests);
 		Scene.Click(100, 480);
 		Assert.True(Host.quit);
+
+		Host.SetLevel(1, "Test");
+		cam = Scene.Player(new Vector3(0, 1, 0));
+		Scene.Look(cam);
+		cam.transform.parent.gameObject.With<PlayerMovementScript>();
+		Scene.Make("pause", Vector3.zero).With<PauseScreen>().guiSkin = new GUISkin();
+		Host.SetKey(KeyCode.W, true);
+		Host.Frames(25);
+		Assert.Equal(2.88f, cam.transform.position.z, 2);
 	}
 
 	[Fact]

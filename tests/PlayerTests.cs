@@ -120,6 +120,7 @@ public class PlayerTests : SceneTest
 	{
 		GameObject nerd = Nerd();
 		player.With<PlayerHealth>();
+		cam.With<forcePull>();
 		GameObject lad = Scene.Body("laddy", new Vector3(0, 1, 15), "Laddy", "Laddy").gameObject;
 		Host.Run(26);
 		Assert.True(nerd.animation.IsPlaying("bullied1"));

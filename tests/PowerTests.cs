@@ -191,7 +191,8 @@ public class PowerTests : SceneTest
 		Screech.stopCharge = true;
 		Host.Frame();
 		Assert.False(PlayerMovementScript.paralysed);
-		Assert.True(lad.velocity.z > 20);
+		Assert.InRange(lad.velocity.magnitude, 30, 50);
+		Assert.True(lad.velocity.y > 0 && lad.velocity.z > 20);
 		Assert.Equal(100, lad.GetComponent<LadAIS>().health);
 		Assert.True(barrel.velocity.x > 0);
 		Assert.Null(GameObject.Find("screech(Clone)"));

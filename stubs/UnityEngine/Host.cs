@@ -1,6 +1,6 @@
 // Stand-in for the Unity 4 engine (UnityEngine): the frame loop, time, input and Application.
 // Host is no Unity API: it is this stand-in's own class, the host's controls (run frames, reset the scene, feed
-// keys, mouse, axes, contacts and the microphone's WAV file, make prefabs and clips, say which level is loaded,
+// keys, mouse, axes, contacts and the microphone's WAV file, make prefabs and clips, load a level,
 // read what sounded and what was drawn).
 using System;
 using System.Collections.Generic;
@@ -28,27 +28,26 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject g in objects) g.destroyed = true;
-			objects.Clear();
-			doomed.Clear();
+			SetLevel(0, "");
 			errors.Clear();
-			loadRequests.Clear();
 			quit = false;
 			microphone = null;
 			realTime = 0;
 			Time.time = Time.deltaTime = 0;
 			Time.timeScale = 1;
 			Input.Clear();
-			Application.loadedLevel = 0;
-			Application.loadedLevelName = "";
 			Random.generator = new System.Random(1);
 			sounded.Clear();
 			drawn.Clear();
 			Physics.Clear();
 		}
 
+		// a level loads: the scene's objects go; time and its scale, input and the scripts' statics stay, as in Unity
 		public static void SetLevel(int index, string name)
 		{
+			foreach (GameObject g in objects.ToList()) Kill(g);
+			doomed.Clear();
+			loadRequests.Clear();
 			Application.loadedLevel = index;
 			Application.loadedLevelName = name;
 		}

@@ -55,13 +55,13 @@ namespace UnityEngine
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 
-		// an impulse away from the centre, fading to nothing at the radius
+		// a force for one fixed step, fading to nothing at the radius, away from the centre lowered by upwardsModifier
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
 		{
-			Vector3 away = transform.position - explosionPosition;
-			float d = away.magnitude;
+			float d = (transform.position - explosionPosition).magnitude;
 			if (d > explosionRadius) return;
-			AddForce(away.normalized * explosionForce * (1 - d / explosionRadius), ForceMode.Impulse);
+			Vector3 away = transform.position - (explosionPosition + Vector3.down * upwardsModifier);
+			AddForce(away.normalized * explosionForce * (1 - d / explosionRadius));
 		}
 	}
 
