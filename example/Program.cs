@@ -64,6 +64,7 @@ static class Program
 		GameObject g = new GameObject(name) { tag = tag };
 		g.transform.position = at;
 		if (parent != null) g.transform.parent = parent.transform;
+		g.transform.localRotation = Quaternion.identity;
 		if (radius > 0) g.AddComponent<Collider>().radius = radius;
 		return g;
 	}
@@ -97,11 +98,11 @@ static class Program
 		look.joint2 = Make("joint2", cam.transform.position, "Untagged", look.joint1.gameObject).transform;
 		cam.AddComponent<AudioSource>();
 		cam.AddComponent<AudioSource>();
+		cam.AddComponent<force>().spherePrefab = Prefab("sphere", "Sphere");
 		RealMicAnalysis voice = cam.AddComponent<RealMicAnalysis>();
 		voice.pushSound = Host.AudioClip("push", 1);
 		voice.screechSound = Host.AudioClip("screech", 1);
 		voice.ballPopSound = Host.AudioClip("pop", 1);
-		cam.AddComponent<force>().spherePrefab = Prefab("sphere", "Sphere");
 		cam.AddComponent<forcePull>().lightPrefab = Host.Prefab("blue light");
 		GameObject screechSphere = Host.Prefab("screech sphere");
 		screechSphere.AddComponent<Collider>();
@@ -121,6 +122,7 @@ static class Program
 		{
 			GameObject g = Enemy(x < 0 ? "laddy 1" : "laddy 2", new Vector3(x, 1, 12), "Laddy");
 			LadAIS lad = g.AddComponent<LadAIS>();
+			lad.throwSpeed = 500; // 10 m/s for a 1 kg throw
 			lad.taunts = lad.scared = lad.hitSoundLight = lad.hitSoundHeavy = Sounds("lad");
 			lad.bulletSpawn = Make("hand", g.transform.position + new Vector3(0, 1.5f, -1), "Untagged", g);
 			lad.bullet = new[] { Prefab("ball", "Rugby"), Prefab("book", "light") };
@@ -130,7 +132,7 @@ static class Program
 			throwClip.AddEvent(new AnimationEvent { functionName = "ThrowBullet", time = 0.3f });
 			g.animation.AddClip(throwClip, "Lad1_throw1");
 		}
-		Meathead meathead = Enemy("meathead", new Vector3(0, 1, 30), "Rugby").AddComponent<Meathead>();
+		Meathead meathead = Enemy("meathead", new Vector3(0, 1, 20), "Rugby").AddComponent<Meathead>();
 		meathead.roar = meathead.die = meathead.taunts = meathead.hit = Sounds("meathead");
 	}
 
