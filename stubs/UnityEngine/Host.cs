@@ -45,7 +45,7 @@ namespace UnityEngine
 		// a level loads: the scene's objects go; time and its scale, input and the scripts' statics stay, as in Unity
 		public static void SetLevel(int index, string name)
 		{
-			foreach (GameObject g in objects.ToList()) Kill(g);
+			foreach (GameObject g in objects.Where(o => o.transform.parent == null).ToList()) Kill(g);
 			doomed.Clear();
 			loadRequests.Clear();
 			Application.loadedLevel = index;
