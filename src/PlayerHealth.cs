@@ -15,16 +15,17 @@ public class PlayerHealth : MonoBehaviour {
 	[System.NonSerialized]
 	public static bool displayText = false;
 
-	//a level's player starts with a clear screen
+	//a level's player starts it: time running, the screen clear, no text from the last level
 	void Awake () {
+		Time.timeScale = 1;
 		alpha = 0;
+		displayText = false;
 	}
 
 	// Use this for initialization
 	void Start () {
 		//instruction 1 comes before the first pull, so only where the player has the pull
-		if (GetComponentInChildren(typeof(forcePull)))
-			showInstruct = 1;
+		showInstruct = GetComponentInChildren(typeof(forcePull)) ? 1 : 0;
 	}
 
 	void OnGUI () {

@@ -17,7 +17,6 @@ public class PlayerMovementScript : MonoBehaviour {
 	void Start () {
 		mouseLook = (MouseLookScript) GetComponentInChildren(typeof(MouseLookScript));
 		isPaused = false;
-		Time.timeScale = 1;
 	}
 
 	// Update is called once per frame

@@ -35,15 +35,20 @@ public class CutsceneTests : SceneTest
 	[Fact]
 	public void FirstCutsceneFadesOutInItsLastSecondAndLoadsTheNextLevel()
 	{
-		Host.SetLevel(5, "Cutscene1");
+		// as the pause menu's level select leaves it: time stopped, instruction 2 and the bus text on
+		Time.timeScale = 0;
+		PlayerHealth.showInstruct = 2;
+		PlayerHealth.displayText = true;
+		Host.SetLevel(3, "Dream");
 		Actor("Cutscene1", 3).With<PlayerCutscene1>();
 		Host.Run(1.9f);
 		Assert.Equal(0, PlayerHealth.alpha);
+		Assert.Empty(Host.drawn);
 		Host.Run(0.7f);
 		Assert.InRange(PlayerHealth.alpha, 0.5f, 0.7f);
 		Assert.Empty(Host.loadRequests);
 		Host.Run(0.2f);
-		Assert.Equal(6, Host.loadRequests[0]);
+		Assert.Equal(4, Host.loadRequests[0]);
 	}
 
 	[Fact]

@@ -88,10 +88,11 @@ public class MenuTests : SceneTest
 		cam = Scene.Player(new Vector3(0, 1, 0));
 		Scene.Look(cam);
 		cam.transform.parent.gameObject.With<PlayerMovementScript>();
+		cam.transform.parent.gameObject.With<PlayerHealth>();
 		Scene.Make("pause", Vector3.zero).With<PauseScreen>().guiSkin = new GUISkin();
 		Host.SetKey(KeyCode.W, true);
 		Host.Frames(25);
-		Assert.Equal(2.88f, cam.transform.position.z, 2);
+		Assert.Equal(3, cam.transform.position.z, 2);
 	}
 
 	[Fact]
