@@ -111,9 +111,10 @@ public class Boss : MonoBehaviour {
 		RaycastHit hit = new RaycastHit();
 
 		rayDirection = target.position - myTransform.position;
+		distanceToPlayer = rayDirection.magnitude;
 
 		if((Physics.Raycast (myTransform.position, rayDirection, out hit) && hit.transform.tag == "Player" && distanceToPlayer <= minPlayerDetectDistance)
-						   || ((Vector3.Angle (rayDirection, myTransform.forward) >= fieldOfViewRange) && Physics.Raycast(myTransform.position, rayDirection, out hit, rayRange) && hit.transform.tag == "Player")){
+						   || ((Vector3.Angle (rayDirection, myTransform.forward) < fieldOfViewRange) && Physics.Raycast(myTransform.position, rayDirection, out hit, rayRange) && hit.transform.tag == "Player")){
 			return true;
 		} else {
 			return false;

@@ -424,7 +424,7 @@ public class LadAIS : MonoBehaviour
 		if (!(impactForce <= 6))
 		{
 			// Armed melee take hits on shieldHP: a light hit at speed 8 costs 24; other objects
-			// only count above speed 10, at speed times mass.
+			// only count above speed 10, at speed times mass (bare speed when they have no body).
 			if (ladType == LADDY_MELEE && isArmed)
 			{
 				animation.CrossFade("block");
@@ -436,7 +436,7 @@ public class LadAIS : MonoBehaviour
 				}
 				else if (!(impactForce <= 10))
 				{
-					shieldHP -= impactForce * collision.rigidbody.mass;
+					shieldHP -= impactForce * (collision.rigidbody ? collision.rigidbody.mass : 1);
 					audio.clip = hitSoundHeavy[UnityEngine.Random.Range(0, hitSoundHeavy.Length)];
 					audio.Play();
 				}

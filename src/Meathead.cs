@@ -113,7 +113,7 @@ public class Meathead : MonoBehaviour
                 }
                 else
                 {
-                    if (!animation.IsPlaying("taunt1") || !animation.IsPlaying("taunt2"))
+                    if (!animation.IsPlaying("taunt1") && !animation.IsPlaying("taunt2"))
                     {
                         taunt = false;
                         hitPlayer = false;
@@ -307,7 +307,8 @@ public class Meathead : MonoBehaviour
         rigidbodies = GetComponentsInChildren<Rigidbody>();
 
         audio.clip = die[UnityEngine.Random.Range(0, die.Length)];
-        audio.Play();
+        // Played from the spot, as this object and its audio source go at the end of the frame.
+        AudioSource.PlayClipAtPoint(audio.clip, myTransform.position);
 
         Destroy(gameObject);
 

@@ -33,6 +33,7 @@ public class MeatheadSlowMo : MonoBehaviour
             else
             {
                 done = true;
+                Time.timeScale = 1;
                 Physics.solverIterationCount = 50;
                 SmoothLookAt.target = null;
                 (((MouseLookScript)player.GetComponentInChildren(typeof(MouseLookScript)))).mouseEnabled = true;

@@ -75,7 +75,8 @@ public class MeatheadStart : MonoBehaviour
         rigidbodies = GetComponentsInChildren<Rigidbody>();
 
         audio.clip = die[UnityEngine.Random.Range(0, die.Length)];
-        audio.Play();
+        // Played from the spot, as this object and its audio source go at the end of the frame.
+        AudioSource.PlayClipAtPoint(audio.clip, myTransform.position);
 
         // Time scale must be restored here, since nothing sets it again once this object is gone.
         Time.timeScale = 1;

@@ -128,9 +128,9 @@ public class NerdScript : MonoBehaviour
 						rescued = true;
 						//show thanks reaction
 						animation.Stop();
-						animation["thanks"].wrapMode = WrapMode.Loop;
-						animation["shrug"].wrapMode = WrapMode.Loop;
-						animation["annoyed"].wrapMode = WrapMode.Loop;
+						animation["thanks"].wrapMode = WrapMode.Once;
+						animation["shrug"].wrapMode = WrapMode.Once;
+						animation["annoyed"].wrapMode = WrapMode.Once;
 						
 						//always says thanks then shrugs then looks annoyed
 						animation.CrossFadeQueued("thanks");

@@ -55,7 +55,7 @@ public class PlayerAnimScript : MonoBehaviour
 				animation.Blend("pushLow", 0.7f, 0.2f);
 				
 				if(force.toSphere == true)
-					animation.Blend("pushLow", 1f, 0.1f);
+					animation.Blend("pushHigh", 1f, 0.1f);
 			
 			}
 		else

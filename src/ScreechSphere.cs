@@ -39,6 +39,7 @@ public class ScreechSphere : MonoBehaviour {
 	// adds enemies that entered the sphere after it was activated
 	public void AddEnemy(GameObject go) {
 		enemies.push(go);
+		lights.push(Instantiate(lightPrefab, go.transform.position, go.transform.rotation));
 	}
 
 	

@@ -63,7 +63,7 @@ public class force : MonoBehaviour {
 							// GROUND AT THE FEET IS NOT PUSHED
 						} else if (Physics.Raycast(transform.position, transform.forward, out forcePushHit, distance)) {
 							// IF BARREL
-							forcePushHit.collider.attachedRigidbody.AddForce(transform.forward*pushForce, ForceMode.Impulse);
+							if (forcePushHit.collider.attachedRigidbody) forcePushHit.collider.attachedRigidbody.AddForce(transform.forward*pushForce, ForceMode.Impulse);
 						} 
 					
 						// Calculate the distance between raycast player and object

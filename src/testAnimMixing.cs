@@ -22,7 +22,7 @@ public class testAnimMixing : MonoBehaviour {
 
     public void Update()
 	{	
-		if (Input.GetMouseButton(0)) { 
+		if (Input.GetMouseButtonDown(0)) { 
 			{
 				armed = !armed;
 				if (armed)

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -176,7 +177,8 @@ public class EnemyTests : SceneTest
 	{
 		GameObject g = Enemy("meathead", 20, "Rugby");
 		Meathead meathead = g.With<Meathead>();
-		meathead.roar = meathead.die = Scene.Clips("roar");
+		meathead.roar = Scene.Clips("roar");
+		meathead.die = Scene.Clips("die");
 		meathead.deadReplacement = Ragdoll("meat ragdoll");
 		Host.Run(0.2f);
 		Assert.True(g.animation.IsPlaying("run"));
@@ -200,6 +202,8 @@ public class EnemyTests : SceneTest
 		meathead.health = 0;
 		Host.Frame();
 		Assert.False(meathead);
+		AudioSource dying = Host.sounded.Last(s => s.Value == meathead.die[0]).Key;
+		Assert.True(dying && dying.isPlaying);
 		Assert.NotNull(GameObject.Find("meat ragdoll(Clone)"));
 	}
 
@@ -211,7 +215,8 @@ public class EnemyTests : SceneTest
 		GameObject g = Enemy("meathead", 0, "Rugby");
 		g.transform.position = new Vector3(10, 1, 10);
 		MeatheadStart intro = g.With<MeatheadStart>();
-		intro.taunts = intro.die = Scene.Clips("roar");
+		intro.taunts = Scene.Clips("roar");
+		intro.die = Scene.Clips("die");
 		GameObject ragdoll = Ragdoll("meat ragdoll").gameObject;
 		ragdoll.AddComponent<MeatheadSlowMo>().ragdoll = ragdoll.transform;
 		intro.deadReplacement = ragdoll.transform;
@@ -228,6 +233,8 @@ public class EnemyTests : SceneTest
 		Host.Collide(g, Scene.Make("sphere", Vector3.zero, "Sphere"), Vector3.forward);
 		Host.Frames(2);
 		Assert.False(g);
+		AudioSource dying = Host.sounded.Last(s => s.Value == intro.die[0]).Key;
+		Assert.True(dying && dying.isPlaying);
 		Rigidbody body = GameObject.Find("meat ragdoll(Clone)").rigidbody;
 		Assert.True(body.velocity.x < -20);
 		Assert.Equal(0.5f, Time.timeScale);
@@ -253,8 +260,12 @@ public class EnemyTests : SceneTest
 		wall.With<Collider>();
 		wall.With<barricade>();
 		GameObject g = Enemy("boss", 20, "Boss");
+		g.transform.rotation = Quaternion.identity;
 		Boss boss = g.With<Boss>();
 		boss.roars = Scene.Clips("roar");
+		Host.Frames(2);
+		Assert.False(Boss.begin);
+		g.transform.rotation = Quaternion.Euler(0, 180, 0);
 		Host.Frames(2);
 		Assert.True(Boss.begin);
 		Assert.True(wall.renderer.enabled && wall.collider.enabled);

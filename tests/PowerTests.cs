@@ -188,6 +188,9 @@ public class PowerTests : SceneTest
 
 		Host.Trigger(sphere, lad.collider);
 		Assert.NotNull(GameObject.Find("marker(Clone)"));
+		Rigidbody late = Scene.Body("late laddy", new Vector3(-3, 1, 3), "Laddy");
+		late.gameObject.With<LadAIS>().enabled = false;
+		sphere.GetComponent<ScreechSphere>().AddEnemy(late.gameObject);
 		Screech.stopCharge = true;
 		Host.Frame();
 		Assert.False(PlayerMovementScript.paralysed);

@@ -31,7 +31,6 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		public float time, weight;
 		public bool enabled;
-		internal bool once;
 		internal readonly List<Transform> mixingTransforms = new List<Transform>();
 
 		public float length { get { return clip.length; } }
@@ -70,7 +69,6 @@ namespace UnityEngine
 		{
 			if (!s.enabled) s.time = 0;
 			s.enabled = true;
-			s.once = false;
 			s.weight = weight;
 		}
 
@@ -126,7 +124,6 @@ namespace UnityEngine
 			AnimationState s = this[queue[0]];
 			queue.RemoveAt(0);
 			Begin(s, 1);
-			s.once = true;
 		}
 
 		internal void Advance(float dt)
@@ -140,8 +137,8 @@ namespace UnityEngine
 					if (e.time > before && e.time <= s.time || e.time == 0 && before == 0 && dt > 0)
 						gameObject.SendMessage(e.functionName);
 				if (s.time < s.length) continue;
-				if (s.wrapMode == WrapMode.Loop && !s.once) s.time %= s.length;
-				else if (s.wrapMode == WrapMode.ClampForever && !s.once) s.time = s.length;
+				if (s.wrapMode == WrapMode.Loop) s.time %= s.length;
+				else if (s.wrapMode == WrapMode.ClampForever) s.time = s.length;
 				else s.enabled = false;
 			}
 			NextQueued();

@@ -165,6 +165,9 @@ namespace UnityEngine
 
 	public static class Microphone
 	{
+		// one device, the host's WAV file or silence
+		public static string[] devices { get { return new[] { "Microphone" }; } }
+
 		// a clip of the host's WAV file at the asked rate; silence of the asked length when there is none
 		public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
 		{
