@@ -200,7 +200,7 @@ public class LadAIS : MonoBehaviour
 			dmgToLose = 0;
 		}
 		// LoseShield clears isArmed, so this fires once.
-		if (isArmed && !(shieldHP > 0))
+		if (isArmed && shieldHP <= 0)
 			LoseShield();
 		if (ladType == LADDY_MELEE)
 			animation.Blend("hit", 0, 0.6f);
@@ -243,8 +243,8 @@ public class LadAIS : MonoBehaviour
 			// Ranged: under retreatDistance (3) backpedal, from 3 to under throwDistance (10)
 			// taunt or throw, at 10 or more close in.
 			if (ladType == LADDY_RANGE)
-				if (!(distanceToPlayer >= throwDistance))
-					if (!(distanceToPlayer >= retreatDistance))
+				if (distanceToPlayer < throwDistance)
+					if (distanceToPlayer < retreatDistance)
 					{
 						myTransform.position = myTransform.position - myTransform.forward * moveSpeed * Time.deltaTime;
 						animation.CrossFade("backpedal");
@@ -253,10 +253,10 @@ public class LadAIS : MonoBehaviour
 					{
 						// lastTaunt is reset even when the 40% roll fails, so the next try waits
 						// another tauntTime.
-						if (!(Time.time - lastTaunt <= tauntTime))
+						if (Time.time - lastTaunt > tauntTime)
 						{
 							lastTaunt = Time.time;
-							if (!(UnityEngine.Random.value >= 0.4f))
+							if (UnityEngine.Random.value < 0.4f)
 							{
 								// Next gap is 5 to 17 seconds with tauntFrequency 3.
 								tauntTime = (int)(tauntFrequency + UnityEngine.Random.Range(2, 15));
@@ -268,7 +268,7 @@ public class LadAIS : MonoBehaviour
 							}
 						}
 						else if (!animation.IsPlaying("taunt1"))
-							if (!(waitTillNextFire > 0))
+							if (waitTillNextFire <= 0)
 							{
 								animation.CrossFade("Lad1_throw1");
 								// Cooldown drains at fireSpeed per second: at 15 a new throw can
@@ -304,7 +304,7 @@ public class LadAIS : MonoBehaviour
 				animation.CrossFade("scared");
 				// scaredTime is a timestamp here; the 3 to 7 second limit is redrawn every frame,
 				// so a cry usually comes soon after 3 seconds.
-				if (!(Time.time - scaredTime <= 3 + UnityEngine.Random.Range(0, 5)))
+				if (Time.time - scaredTime > 3 + UnityEngine.Random.Range(0, 5))
 				{
 					audio.clip = scared[UnityEngine.Random.Range(0, scared.Length)];
 					audio.Play();
@@ -341,10 +341,10 @@ public class LadAIS : MonoBehaviour
 	public virtual void LadMeleeAction()
 	{
 		if (!beingPulled)
-			if (!(distanceToPlayer >= whackDistance))
+			if (distanceToPlayer < whackDistance)
 			{
 				// Same cooldown as the ranged throw, used within whackDistance (2.5).
-				if (!(waitTillNextFire > 0))
+				if (waitTillNextFire <= 0)
 				{
 					animation.CrossFade("attackArmed");
 					waitTillNextFire = 1;
@@ -375,7 +375,7 @@ public class LadAIS : MonoBehaviour
 		{
 			beingPulled = true;
 			shieldThresh -= pullAmount;
-			if (!(shieldThresh >= 0))
+			if (shieldThresh < 0)
 			{
 				animation["Lad2_loseWeapon"].wrapMode = WrapMode.Once;
 				animation.CrossFade("Lad2_loseWeapon");
@@ -421,7 +421,7 @@ public class LadAIS : MonoBehaviour
 		float impactForce = collision.relativeVelocity.magnitude;
 		if (collision.gameObject.tag == "Rugby")
 			health = 0;
-		if (!(impactForce <= 6))
+		if (impactForce > 6)
 		{
 			// Armed melee take hits on shieldHP: a light hit at speed 8 costs 24; other objects
 			// only count above speed 10, at speed times mass (bare speed when they have no body).
@@ -434,7 +434,7 @@ public class LadAIS : MonoBehaviour
 					audio.clip = hitSoundLight[UnityEngine.Random.Range(0, hitSoundLight.Length)];
 					audio.Play();
 				}
-				else if (!(impactForce <= 10))
+				else if (impactForce > 10)
 				{
 					shieldHP -= impactForce * (collision.rigidbody ? collision.rigidbody.mass : 1);
 					audio.clip = hitSoundHeavy[UnityEngine.Random.Range(0, hitSoundHeavy.Length)];
@@ -460,7 +460,7 @@ public class LadAIS : MonoBehaviour
 					audio.clip = hitSoundHeavy[UnityEngine.Random.Range(0, hitSoundHeavy.Length)];
 					audio.Play();
 				}
-				else if (!(impactForce <= 10))
+				else if (impactForce > 10)
 				{
 					// Untagged objects above speed 10 cost the bare speed.
 					health = (int)(health - impactForce);
@@ -490,7 +490,7 @@ public class LadAIS : MonoBehaviour
 		// Kept in the field because Death uses it to push the ragdoll.
 		rayDirection = target.position - rayStart;
 		// Nothing past rayRange (20) is ever seen.
-		if (!(distanceToPlayer <= rayRange))
+		if (distanceToPlayer > rayRange)
 			return false;
 		// The ray ignores the medium, heavy and Ignore Raycast layers, so within throwDistance
 		// thrown objects do not hide the player.
@@ -498,11 +498,11 @@ public class LadAIS : MonoBehaviour
 			| 1 << LayerMask.NameToLayer("heavy")
 			| 1 << LayerMask.NameToLayer("Ignore Raycast");
 		layerMask = ~layerMask;
-		if (!(distanceToPlayer >= throwDistance) && Physics.Raycast(rayStart, rayDirection, out rayHit, rayRange, layerMask) && rayHit.transform.tag == "Player")
+		if (distanceToPlayer < throwDistance && Physics.Raycast(rayStart, rayDirection, out rayHit, rayRange, layerMask) && rayHit.transform.tag == "Player")
 			return true;
 		// Within minPlayerDetectDistance the player is seen in any direction along a clear,
 		// unlimited ray.
-		if (Physics.Raycast(rayStart, rayDirection, out rayHit) && rayHit.transform.tag == "Player" && !(distanceToPlayer > minPlayerDetectDistance))
+		if (Physics.Raycast(rayStart, rayDirection, out rayHit) && rayHit.transform.tag == "Player" && distanceToPlayer <= minPlayerDetectDistance)
 			return true;
 		// Vector3.Angle runs 0 to 180, so below 90 covers the whole front half.
 		if (Vector3.Angle(rayDirection, transform.forward) < fieldOfViewRange && Physics.Raycast(rayStart, rayDirection, out rayHit, rayRange))

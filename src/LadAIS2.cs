@@ -100,15 +100,15 @@ public class LadAIS2 : MonoBehaviour
 			myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
 			// Under retreatDistance (4) backpedal, from 4 to under viewDistance (8) throw, at 8 or
 			// more advance.
-			if (!(distanceToPlayer >= viewDistance))
-				if (!(distanceToPlayer >= retreatDistance))
+			if (distanceToPlayer < viewDistance)
+				if (distanceToPlayer < retreatDistance)
 				{
 					myTransform.position = myTransform.position - myTransform.forward * moveSpeed * Time.deltaTime;
 					animation.CrossFade("backpedal");
 				}
 				else
 				{
-					if (!(waitTillNextFire > 0))
+					if (waitTillNextFire <= 0)
 					{
 						animation.CrossFade("throw1New");
 						// The cooldown lasts 1/fireSpeed seconds, about 0.07 s at 15.
@@ -148,7 +148,7 @@ public class LadAIS2 : MonoBehaviour
 		rayDirection = target.position - myTransform.position;
 		// && binds tighter than ||, so either check may pass, but the last ray cast must still hit
 		// the player. Rays start at the pivot, not at eye height.
-		return (Physics.Raycast(transform.position, rayDirection, out rayHit) && rayHit.transform.tag == "Player" && !(distanceToPlayer > minPlayerDetectDistance) || Vector3.Angle(rayDirection, transform.forward) < fieldOfViewRange && Physics.Raycast(transform.position, rayDirection, out rayHit, rayRange)) && rayHit.transform.tag == "Player";
+		return (Physics.Raycast(transform.position, rayDirection, out rayHit) && rayHit.transform.tag == "Player" && distanceToPlayer <= minPlayerDetectDistance || Vector3.Angle(rayDirection, transform.forward) < fieldOfViewRange && Physics.Raycast(transform.position, rayDirection, out rayHit, rayRange)) && rayHit.transform.tag == "Player";
 	}
 
 	public virtual void OnDrawGizmos()

@@ -89,12 +89,12 @@ public class LadAISWeird : MonoBehaviour
 		}
 		distanceToPlayer = Vector3.Distance(transform.position, target.position);
 		if (CanSeePlayer())
-			if (!(distanceToPlayer >= 8))
+			if (distanceToPlayer < 8)
 			{
 				myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
 				// Spawns a projectile whenever the cooldown runs out, about fireSpeed throws per
 				// second, without waiting for the throw clip.
-				if (!(waitTillNextFire > 0))
+				if (waitTillNextFire <= 0)
 				{
 					animation.CrossFade("throw1");
 					GameObject bullet2 = (GameObject)Instantiate(bullet, bulletSpawn.transform.position, bulletSpawn.transform.rotation);
@@ -133,7 +133,7 @@ public class LadAISWeird : MonoBehaviour
 		rayHit = default(RaycastHit);
 		rayDirection = target.position - myTransform.position;
 		// Same sight test as LadAIS2: from the pivot, and the final ray must hit the player.
-		return (Physics.Raycast(transform.position, rayDirection, out rayHit) && rayHit.transform.tag == "Player" && !(distanceToPlayer > minPlayerDetectDistance) || Vector3.Angle(rayDirection, transform.forward) < fieldOfViewRange && Physics.Raycast(transform.position, rayDirection, out rayHit, rayRange)) && rayHit.transform.tag == "Player";
+		return (Physics.Raycast(transform.position, rayDirection, out rayHit) && rayHit.transform.tag == "Player" && distanceToPlayer <= minPlayerDetectDistance || Vector3.Angle(rayDirection, transform.forward) < fieldOfViewRange && Physics.Raycast(transform.position, rayDirection, out rayHit, rayRange)) && rayHit.transform.tag == "Player";
 	}
 
 	public virtual void OnDrawGizmos()

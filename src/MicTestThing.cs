@@ -31,7 +31,7 @@ public class MicTestThing : MonoBehaviour
  
 	public void StartMicListener(){
 		audio.clip = Microphone.Start(null, true, 1, 48000);
-		while (Microphone.devices.Length > 0 && !(Microphone.GetPosition(null) > 0)){} 
+		while (Microphone.devices.Length > 0 && Microphone.GetPosition(null) <= 0){} 
 		
 		audio.Play();
 	}

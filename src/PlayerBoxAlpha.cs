@@ -29,7 +29,7 @@ public class PlayerBoxAlpha : MonoBehaviour
 		{
 			targetAlpha = setAlpha;
 		}
-		else if(!(setAlpha >= 0.2f))
+		else if(setAlpha < 0.2f)
 		{
 			targetAlpha = 0;
 		}
