@@ -164,11 +164,11 @@ public class MainScreen : MonoBehaviour {
 
 				int[] minBar = createSlider (yOffset, volMinBar, volMinMouseDown, 0, volMaxBar - 30, redbar); //draws red slider
 				volMinBar = minBar [0];
-				volMinMouseDown = (minBar[1] != 0) ? true : false; 
+				volMinMouseDown = minBar[1] != 0; 
 
 				int[] maxBar = createSlider (yOffset, volMaxBar, volMaxMouseDown, volMinBar + 30, barMax, bluebar); //draws blue slider
 				volMaxBar = maxBar[0];
-				volMaxMouseDown = (maxBar[1] != 0) ? true : false;
+				volMaxMouseDown = maxBar[1] != 0;
 
 
 				//Save and Cancel buttons
@@ -262,7 +262,7 @@ public class MainScreen : MonoBehaviour {
 	public virtual bool IsPressed (Rect rect, Texture2D text)
 	{
 		GUI.DrawTexture (rect, text);
-		return (Input.GetMouseButton (0) && rect.Contains (Event.current.mousePosition)) ? true : false; //has been pressed and cursor is on button
+		return Input.GetMouseButton (0) && rect.Contains (Event.current.mousePosition); //has been pressed and cursor is on button
 	}
 	
 	public virtual void ResetValues ()
@@ -280,11 +280,10 @@ public class MainScreen : MonoBehaviour {
 	//creates a slider that goes from left to right in the script
 	public virtual int[] createSlider (int yOffset, int barXVal, bool mouseDown, int min, int max, Texture2D texture)
 	{
-		bool theStatement = true;
 		Rect sliderButton = new Rect (barXVal + xOffset, yOffset - 20, 22, 123); //draws sliding button
 		GUI.DrawTexture (sliderButton, texture);
 		
-		if ((Input.GetMouseButton (0) && sliderButton.Contains (Event.current.mousePosition)) || mouseDown == theStatement) { //has button been pressed
+		if ((Input.GetMouseButton (0) && sliderButton.Contains (Event.current.mousePosition)) || mouseDown) { //has button been pressed
 			
 			barXVal = (int)(Input.mousePosition.x - xOffset - 10); //move value of button
 			

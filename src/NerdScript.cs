@@ -68,7 +68,6 @@ public class NerdScript : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		bool seton = true;
 		if(!giveUp)
 		{
 			if(runningToBus)
@@ -100,7 +99,7 @@ public class NerdScript : MonoBehaviour
 						}
 				}
 				}
-				else if(bulliesInRoom == seton)
+				else if(bulliesInRoom)
 				{
 					bulliesInRoom = false;
 					animation.CrossFade("waving");

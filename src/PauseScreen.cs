@@ -280,11 +280,11 @@ public class PauseScreen : MonoBehaviour {
 				
 				int[] returnValue = createSlider(yOffset, volMinBar, volMinMouseDown, 0, volMaxBar - 20, redbar);
 				volMinBar = returnValue[0];
-				volMinMouseDown = ( returnValue[1] == 0 ? false:true );
+				volMinMouseDown = returnValue[1] != 0;
 				
 				returnValue =  createSlider(yOffset, volMaxBar, volMaxMouseDown, volMinBar + 20, barMax, bluebar);
 				volMaxBar = returnValue[0];
-				volMaxMouseDown = ( returnValue[1] == 0 ? false:true );
+				volMaxMouseDown = returnValue[1] != 0;
 				
 				// IsPressed draws the normal button first, and the highlight is drawn over it when
 				// hovered.
@@ -397,7 +397,7 @@ public class PauseScreen : MonoBehaviour {
 	/// </summary>
 	public bool IsPressed(Rect rect, Texture2D text){
 		GUI.DrawTexture(rect, text);
-		return (Input.GetMouseButton(0) && rect.Contains(Event.current.mousePosition) ? true : false);
+		return Input.GetMouseButton(0) && rect.Contains(Event.current.mousePosition);
 	}
 	public void ResetValues(){
 		volMinBar = (volLW + RealMicAnalysis.minVol) * volumeMulti;
@@ -416,12 +416,11 @@ public class PauseScreen : MonoBehaviour {
 	/// </summary>
 	public int[] createSlider(int yOffset, int barXVal, bool mouseDown, int min, int max, Texture2D texture){
 		Rect sliderPos;
-		bool forceMouseDown = true;
 		sliderPos = new Rect(barXVal + xOffset, yOffset - 20, 22, 123);
 		GUI.DrawTexture(sliderPos, texture);
 		// Once grabbed, the drag continues while the button is held, even if the cursor leaves the
 		// handle.
-		if ((Input.GetMouseButton(0) && sliderPos.Contains(Event.current.mousePosition) || mouseDown == forceMouseDown)){		
+		if ((Input.GetMouseButton(0) && sliderPos.Contains(Event.current.mousePosition) || mouseDown)){		
 			// Input.mousePosition is in screen coordinates. Subtracting xOffset and 10 puts the
 			// cursor near the centre of the 22 px handle.
 			barXVal = (int)(Input.mousePosition.x - xOffset - 10);

@@ -78,23 +78,23 @@ public class PauseScreenOLD : MonoBehaviour
 			//Vol min slider which can move between 0 and volMax-20
 			int[] volMinVals = createSlider (100,volMinBar, volMinMouseDown, 0, volMaxBar-20);		
 			volMinBar = volMinVals[0];
-			volMinMouseDown = (volMinVals[1] == 0 ? false : true);
+			volMinMouseDown = volMinVals[1] != 0;
 		
 			//Vol max slider which can be between volMin+20 and 500
 			volMinVals = createSlider(100,volMaxBar, volMaxMouseDown, volMinBar+20, 500);
 			volMaxBar = volMinVals[0];
-			volMaxMouseDown = (volMinVals[1] == 0 ? false : true);
+			volMaxMouseDown = volMinVals[1] != 0;
 		
 			GUI.color = Color.grey;
 			//low pitch slider, from min30 to medPitchBar-20
 			volMinVals = createSlider (300, lowPitchBar, lowMouseDown, 30, medPitchBar-20);
 			lowPitchBar = volMinVals[0];
-			lowMouseDown = (volMinVals[1] == 0 ? false : true);
+			lowMouseDown = volMinVals[1] != 0;
 		
 			//med pitch slider, from lowPitchBar+20 to barMax-20
 			volMinVals = createSlider (300, medPitchBar, medMouseDown, lowPitchBar+20, barMax-20);
 			medPitchBar = volMinVals[0];
-			medMouseDown = (volMinVals[1] == 0 ? false : true);
+			medMouseDown = volMinVals[1] != 0;
 		
 			if(GUI.Button(new Rect(200, 400, 80, 20), "Resume"))
 			{
@@ -144,13 +144,12 @@ public class PauseScreenOLD : MonoBehaviour
 	public int[] createSlider(int yOffset, int barXVal, bool mouseDown, int min, int max)
 	{
 		//shows a slider on the screen which the user can drag
-		bool end = true;
 		//make slider limited from min to max
 		Rect sliderRect = new Rect(barXVal+xOffset,yOffset,10,50);
 		GUI.DrawTexture (sliderRect, whiteTexture);
 		sliderRect = new Rect(barXVal+xOffset,Screen.height-(yOffset+50),10,50);
 		
-		if((Input.GetMouseButton(0) && sliderRect.Contains(Input.mousePosition)) || mouseDown == end)
+		if((Input.GetMouseButton(0) && sliderRect.Contains(Input.mousePosition)) || mouseDown)
 		{
 			
 			barXVal = (int)Input.mousePosition.x - xOffset - 10;
@@ -165,7 +164,7 @@ public class PauseScreenOLD : MonoBehaviour
 		
 		int[] holder = new int[2];
 		holder[0] = barXVal;
-		holder[1] = (mouseDown == false ? 0 : 1);;
+		holder[1] = mouseDown ? 1 : 0;
 		return holder;
 	}
 }

@@ -18,8 +18,7 @@ public class barricade : MonoBehaviour {
 	
 	// Update is called once per frame
 	public void Update () {
-		bool foo = true;
-		if (!done && Boss.begin == foo) {
+		if (!done && Boss.begin) {
 			renderer.enabled=true;
 			collider.enabled=true;
 			done = true;

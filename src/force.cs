@@ -34,8 +34,6 @@ public class force : MonoBehaviour {
 	
 	// Raycast to actuate actions upon
 	public void Update () {
-		bool bar = true;
-
 		Debug.DrawRay(transform.position, transform.forward*distance, Color.white);
 
 		if (toPush && !forcePull.hasObj) { // IF PUSH PLAYER
@@ -91,7 +89,7 @@ public class force : MonoBehaviour {
 			}
 
 
-		} else if (toPush && forcePull.hasObj == bar) {
+		} else if (toPush && forcePull.hasObj) {
 			// FORCE PUSH OBJECT
 			PushCurrentObj(forcePull.grabbedObj);
 		}

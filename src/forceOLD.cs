@@ -28,8 +28,6 @@ public class forceOLD : MonoBehaviour {
 
 	// Raycast to actuate actions upon
 	public void Update () {
-		bool bar = true;
-
 		Debug.DrawRay(transform.position, transform.forward*distance, Color.white);
 
 		if (toPush && !forcePull.hasObj) { // IF PUSH PLAYER
@@ -60,7 +58,7 @@ public class forceOLD : MonoBehaviour {
 					}
 				}
 			}
-		} else if (toPush && forcePull.hasObj == bar) {
+		} else if (toPush && forcePull.hasObj) {
 			// FORCE PUSH OBJECT
 			PushCurrentObj(forcePull.grabbedObj);
 		}

@@ -29,11 +29,9 @@ public class forcePull : MonoBehaviour {
 	// Update is called once per frame
 	// Raycast to actuate actions upon
 	public void Update () {
-		bool bar = true;
-		
 		Debug.DrawRay(transform.position, transform.forward*distance, Color.white);
 		RaycastHit hit;
-		if (toPull == bar && !hasObj) {
+		if (toPull && !hasObj) {
 			if (Physics.Raycast(transform.position, transform.forward, out hit, distance)) {
 	            GameObject ragGo = hit.collider.gameObject;
 	
