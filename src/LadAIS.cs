@@ -405,10 +405,9 @@ public class LadAIS : MonoBehaviour
 	public virtual bool IsLaddyNearby()
 	{
 		GameObject[] laddies = GameObject.FindGameObjectsWithTag("Laddy");
-		Vector3 ladPos;
 		foreach (GameObject ladoo in laddies)
 		{
-			ladPos = ladoo.transform.position;
+			Vector3 ladPos = ladoo.transform.position;
 			if (Vector3.Distance(ladPos, myTransform.position) < laddyMaxDist && ladPos != myTransform.position)
 				return true;
 		}
@@ -480,13 +479,11 @@ public class LadAIS : MonoBehaviour
 	public virtual bool CanSeePlayer()
 	{
 		Vector3 rayStart;
-		rayStart = default(Vector3);
 		if (ladType == LADDY_MELEE)
 			rayStart = myTransform.position + new Vector3(0, 1.9f, 0);
 		else
 			rayStart = myTransform.position + new Vector3(0, 1.7f, 0);
 		RaycastHit rayHit;
-		rayHit = default(RaycastHit);
 		// Kept in the field because Death uses it to push the ragdoll.
 		rayDirection = target.position - rayStart;
 		// Nothing past rayRange (20) is ever seen.
@@ -512,19 +509,17 @@ public class LadAIS : MonoBehaviour
 
 	public virtual void Death()
 	{
-		Rigidbody[] myRB = null;
-		Rigidbody[] otherRB = null;
 		float otherLadDist = Vector3.Distance(myTransform.position, target.position);
 		// Read before Destroy; Destroy is deferred, so myTransform stays usable for the rest of
 		// this call.
-		myRB = GetComponentsInChildren<Rigidbody>();
+		Rigidbody[] myRB = GetComponentsInChildren<Rigidbody>();
 		Destroy(gameObject);
-		if ((bool)dieSound)
+		if (dieSound)
 			AudioSource.PlayClipAtPoint(dieSound, myTransform.position);
-		if ((bool)deadReplacement)
+		if (deadReplacement)
 		{
 			Transform theRagdoll = (Transform)Instantiate(deadReplacement, myTransform.position, myTransform.rotation);
-			otherRB = theRagdoll.GetComponentsInChildren<Rigidbody>();
+			Rigidbody[] otherRB = theRagdoll.GetComponentsInChildren<Rigidbody>();
 			for (int x = 0; x < otherRB.Length; x++)
 			{
 				// Skips this body's first Rigidbody: the hierarchy must hold one more Rigidbody

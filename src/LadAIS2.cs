@@ -144,7 +144,6 @@ public class LadAIS2 : MonoBehaviour
 	public virtual bool CanSeePlayer()
 	{
 		RaycastHit rayHit;
-		rayHit = default(RaycastHit);
 		rayDirection = target.position - myTransform.position;
 		// && binds tighter than ||, so either check may pass, but the last ray cast must still hit
 		// the player. Rays start at the pivot, not at eye height.

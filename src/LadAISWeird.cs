@@ -130,7 +130,6 @@ public class LadAISWeird : MonoBehaviour
 	public virtual bool CanSeePlayer()
 	{
 		RaycastHit rayHit;
-		rayHit = default(RaycastHit);
 		rayDirection = target.position - myTransform.position;
 		// Same sight test as LadAIS2: from the pivot, and the final ray must hit the player.
 		return (Physics.Raycast(transform.position, rayDirection, out rayHit) && rayHit.transform.tag == "Player" && distanceToPlayer <= minPlayerDetectDistance || Vector3.Angle(rayDirection, transform.forward) < fieldOfViewRange && Physics.Raycast(transform.position, rayDirection, out rayHit, rayRange)) && rayHit.transform.tag == "Player";

@@ -298,8 +298,7 @@ public class MainScreen : MonoBehaviour {
 			if (!Input.GetMouseButton(0))
 				mouseDown = false; //mouse is up
 		}
-		int[] array = new int[]{barXVal, (mouseDown) ? 1 : 0}; //return array since mouse button is now down & a new x area for bar has been selected
-		return array;
+		return new int[]{barXVal, mouseDown ? 1 : 0}; //return array since mouse button is now down & a new x area for bar has been selected
 	}
 
 	public virtual void ResetBooleans ()

@@ -300,11 +300,7 @@ public class Meathead : MonoBehaviour
 
     public void Death()
     {
-        Rigidbody[] rigidbodies = null;
-        Rigidbody[] newRagdoll = null;
-        float distanceToPlayer = Vector3.Distance(transform.position, target.position);
-
-        rigidbodies = GetComponentsInChildren<Rigidbody>();
+        Rigidbody[] rigidbodies = GetComponentsInChildren<Rigidbody>();
 
         audio.clip = die[UnityEngine.Random.Range(0, die.Length)];
         // Played from the spot, as this object and its audio source go at the end of the frame.
@@ -315,7 +311,7 @@ public class Meathead : MonoBehaviour
         if (deadReplacement)
         {
             var clone = (Transform)Instantiate(deadReplacement, myTransform.position, myTransform.rotation);
-            newRagdoll = clone.GetComponentsInChildren<Rigidbody>();
+            Rigidbody[] newRagdoll = clone.GetComponentsInChildren<Rigidbody>();
             for (int i = 0; i < newRagdoll.Length; i++)
             {
                 // Ragdoll bone i takes the pose of living rigidbody i + 1, so the replacement's

@@ -16,7 +16,7 @@ public class MeatheadSlowMo : MonoBehaviour
     {
         player = GameObject.FindWithTag("Player");
         SmoothLookAt.target = ragdoll;
-        (((MouseLookScript)player.GetComponentInChildren(typeof(MouseLookScript)))).mouseEnabled = false;
+        ((MouseLookScript)player.GetComponentInChildren(typeof(MouseLookScript))).mouseEnabled = false;
         startTime = Time.time;
         // Extra solver iterations keep the ragdoll stable during slow motion.
         Physics.solverIterationCount = 200;
@@ -25,10 +25,10 @@ public class MeatheadSlowMo : MonoBehaviour
     public void LateUpdate()
     {
         if (!complete)
-            if ((Time.time - startTime < slowMoTime))
+            if (Time.time - startTime < slowMoTime)
                 Time.timeScale = .5f;
             else
-            if ((Time.timeScale < 1) && !done)
+            if (Time.timeScale < 1 && !done)
                 Time.timeScale += 0.01f;
             else
             {
@@ -36,7 +36,7 @@ public class MeatheadSlowMo : MonoBehaviour
                 Time.timeScale = 1;
                 Physics.solverIterationCount = 50;
                 SmoothLookAt.target = null;
-                (((MouseLookScript)player.GetComponentInChildren(typeof(MouseLookScript)))).mouseEnabled = true;
+                ((MouseLookScript)player.GetComponentInChildren(typeof(MouseLookScript))).mouseEnabled = true;
                 complete = true;
             }
     }

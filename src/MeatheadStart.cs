@@ -35,7 +35,7 @@ public class MeatheadStart : MonoBehaviour
             audio.clip = taunts[UnityEngine.Random.Range(0, taunts.Length)];
             // The delay is counted in samples at 44100 Hz, so the taunt sound starts after one
             // second.
-            audio.Play((ulong)44100);
+            audio.Play(44100);
             taunt = true;
         }
 
@@ -68,11 +68,9 @@ public class MeatheadStart : MonoBehaviour
 
     public void Death()
     {
-        Rigidbody[] rigidbodies = null;
-        Rigidbody[] newRagdoll = null;
         Vector3 distanceToPlayer = target.position - myTransform.position;
 
-        rigidbodies = GetComponentsInChildren<Rigidbody>();
+        Rigidbody[] rigidbodies = GetComponentsInChildren<Rigidbody>();
 
         audio.clip = die[UnityEngine.Random.Range(0, die.Length)];
         // Played from the spot, as this object and its audio source go at the end of the frame.
@@ -85,7 +83,7 @@ public class MeatheadStart : MonoBehaviour
         if (deadReplacement)
         {
             var clone = (Transform)Instantiate(deadReplacement, myTransform.position, myTransform.rotation);
-            newRagdoll = clone.GetComponentsInChildren<Rigidbody>();
+            Rigidbody[] newRagdoll = clone.GetComponentsInChildren<Rigidbody>();
             for (int i = 0; i < newRagdoll.Length; i++)
             {
                 newRagdoll[i].transform.position = rigidbodies[i + 1].transform.position;

@@ -203,9 +203,9 @@ public class NerdScript : MonoBehaviour
 		GameObject[] b;
 		
 		RaycastHit hit = new RaycastHit();
-		Vector3 fwd = (myTransform.position + new Vector3(0,1,0));
+		Vector3 fwd = myTransform.position + new Vector3(0,1,0);
 		int layerMask = 1<<LayerMask.NameToLayer("medium") | 1<<LayerMask.NameToLayer("heavy") | 1<<LayerMask.NameToLayer("Ignore Raycast") | 1<<LayerMask.NameToLayer("Door");
-		layerMask =  (~layerMask);
+		layerMask = ~layerMask;
 		
 		b = GameObject.FindGameObjectsWithTag("Laddy");
 		

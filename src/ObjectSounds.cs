@@ -29,7 +29,7 @@ public class ObjectSounds : MonoBehaviour
 		{
 			audio.enabled = true;
 			
-			float speed = (collision.relativeVelocity.magnitude);
+			float speed = collision.relativeVelocity.magnitude;
 			
 			//hard hit
 			if(speed > 10)

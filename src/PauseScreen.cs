@@ -415,12 +415,11 @@ public class PauseScreen : MonoBehaviour {
 	/// handle.
 	/// </summary>
 	public int[] createSlider(int yOffset, int barXVal, bool mouseDown, int min, int max, Texture2D texture){
-		Rect sliderPos;
-		sliderPos = new Rect(barXVal + xOffset, yOffset - 20, 22, 123);
+		Rect sliderPos = new Rect(barXVal + xOffset, yOffset - 20, 22, 123);
 		GUI.DrawTexture(sliderPos, texture);
 		// Once grabbed, the drag continues while the button is held, even if the cursor leaves the
 		// handle.
-		if ((Input.GetMouseButton(0) && sliderPos.Contains(Event.current.mousePosition) || mouseDown)){		
+		if (Input.GetMouseButton(0) && sliderPos.Contains(Event.current.mousePosition) || mouseDown){		
 			// Input.mousePosition is in screen coordinates. Subtracting xOffset and 10 puts the
 			// cursor near the centre of the 22 px handle.
 			barXVal = (int)(Input.mousePosition.x - xOffset - 10);

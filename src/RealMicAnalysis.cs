@@ -70,7 +70,7 @@ public class RealMicAnalysis : MonoBehaviour {
 					audio2.clip = screechSound;
 				audio2.volume = 0.5f;
 				if (!audio2.isPlaying)
-					audio2.Play((ulong)11025);
+					audio2.Play(11025);
 			}
         }
         else

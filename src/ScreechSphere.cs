@@ -55,8 +55,7 @@ public class ScreechSphere : MonoBehaviour {
 		// pop sphere, add force to enemies
 		for (var i = 0; i < enemies.length; i++) {
 			GameObject go = (GameObject)enemies[i];
-			Vector3 moveDirection = default(Vector3);
-			moveDirection = go.transform.position - player.position;
+			Vector3 moveDirection = go.transform.position - player.position;
 			moveDirection += new Vector3(0,3,0);
 			moveDirection = moveDirection.normalized;
 

@@ -44,8 +44,7 @@ public class force : MonoBehaviour {
 				if (Boss.begin && !Boss.defeated) {
 				} else {
 					if (lastTime == 0 || Time.time - lastTime > sphereLife) {
-						GameObject go = null;
-						go = (GameObject)Instantiate(spherePrefab, transform.position+transform.forward, transform.rotation);
+						GameObject go = (GameObject)Instantiate(spherePrefab, transform.position+transform.forward, transform.rotation);
 						((Rigidbody)go.GetComponent(typeof(Rigidbody))).AddForce(transform.forward*pushForce*5, ForceMode.VelocityChange);
 						iTween.FadeTo(go, 0, sphereLife);
 						Destroy(go, sphereLife);

@@ -36,8 +36,7 @@ public class forceOLD : MonoBehaviour {
 				if (lastTime == 0) {
 					lastTime = (int)Time.time;
 				} else if (Time.time - lastTime > sphereLife) {
-					GameObject go = null;
-					go = (GameObject)Instantiate(spherePrefab, transform.position+transform.forward, transform.rotation);
+					GameObject go = (GameObject)Instantiate(spherePrefab, transform.position+transform.forward, transform.rotation);
 					((Rigidbody)go.GetComponent(typeof(Rigidbody))).AddForce(transform.forward*pushForce*5, ForceMode.VelocityChange);
 					Destroy(go, sphereLife);
 					lastTime = (int)Time.time;

@@ -17,7 +17,7 @@ public class testAnimMixing : MonoBehaviour {
 		
 		
 		@string = "Unarmed";
-		animation.Play("idle"+(@string));
+		animation.Play("idle"+@string);
 	}
 
     public void Update()
@@ -33,10 +33,10 @@ public class testAnimMixing : MonoBehaviour {
 					 
 		}
   
-		animation.CrossFade("idle"+(@string));
+		animation.CrossFade("idle"+@string);
 		
-		if (Input.GetKey(KeyCode.W)) animation.CrossFade("run"+(@string));
-		if (Input.GetKey(KeyCode.A)) animation.CrossFade("strafeLeft"+(@string));
-		if (Input.GetKey(KeyCode.D)) animation.CrossFade("strafeRight"+(@string));
+		if (Input.GetKey(KeyCode.W)) animation.CrossFade("run"+@string);
+		if (Input.GetKey(KeyCode.A)) animation.CrossFade("strafeLeft"+@string);
+		if (Input.GetKey(KeyCode.D)) animation.CrossFade("strafeRight"+@string);
     }
 }
