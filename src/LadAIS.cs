@@ -509,7 +509,7 @@ public class LadAIS : MonoBehaviour
 
 	public virtual void Death()
 	{
-		float otherLadDist = Vector3.Distance(myTransform.position, target.position);
+		float playerDistance = Vector3.Distance(myTransform.position, target.position);
 		// Read before Destroy; Destroy is deferred, so myTransform stays usable for the rest of
 		// this call.
 		Rigidbody[] myRB = GetComponentsInChildren<Rigidbody>();
@@ -527,7 +527,7 @@ public class LadAIS : MonoBehaviour
 				otherRB[x].transform.position = myRB[x + 1].transform.position;
 				otherRB[x].transform.rotation = myRB[x + 1].transform.rotation;
 				if (otherRB[x] != null)
-					otherRB[x].AddForce(rayDirection.normalized * -otherLadDist, ForceMode.VelocityChange);
+					otherRB[x].AddForce(rayDirection.normalized * -playerDistance, ForceMode.VelocityChange);
 			}
 		}
 	}

@@ -259,9 +259,9 @@ public class MainScreen : MonoBehaviour {
 	
 	
 	//checks if something on screen has been pressed/hovered over
-	public virtual bool IsPressed (Rect rect, Texture2D text)
+	public virtual bool IsPressed (Rect rect, Texture2D texture)
 	{
-		GUI.DrawTexture (rect, text);
+		GUI.DrawTexture (rect, texture);
 		return Input.GetMouseButton (0) && rect.Contains (Event.current.mousePosition); //has been pressed and cursor is on button
 	}
 	

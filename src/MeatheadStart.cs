@@ -68,7 +68,7 @@ public class MeatheadStart : MonoBehaviour
 
     public void Death()
     {
-        Vector3 distanceToPlayer = target.position - myTransform.position;
+        Vector3 toPlayer = target.position - myTransform.position;
 
         Rigidbody[] rigidbodies = GetComponentsInChildren<Rigidbody>();
 
@@ -89,7 +89,7 @@ public class MeatheadStart : MonoBehaviour
                 newRagdoll[i].transform.position = rigidbodies[i + 1].transform.position;
                 newRagdoll[i].transform.rotation = rigidbodies[i + 1].transform.rotation;
                 if (newRagdoll[i] != null)
-                    newRagdoll[i].AddForce(distanceToPlayer.normalized * 30, ForceMode.VelocityChange);
+                    newRagdoll[i].AddForce(toPlayer.normalized * 30, ForceMode.VelocityChange);
             }
         }
     }

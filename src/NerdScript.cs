@@ -200,25 +200,25 @@ public class NerdScript : MonoBehaviour
 	{
 		bool inRoom = false;
 		
-		GameObject[] b;
+		GameObject[] laddies;
 		
 		RaycastHit hit = new RaycastHit();
-		Vector3 fwd = myTransform.position + new Vector3(0,1,0);
+		Vector3 rayStart = myTransform.position + new Vector3(0,1,0);
 		int layerMask = 1<<LayerMask.NameToLayer("medium") | 1<<LayerMask.NameToLayer("heavy") | 1<<LayerMask.NameToLayer("Ignore Raycast") | 1<<LayerMask.NameToLayer("Door");
 		layerMask = ~layerMask;
 		
-		b = GameObject.FindGameObjectsWithTag("Laddy");
+		laddies = GameObject.FindGameObjectsWithTag("Laddy");
 		
-		foreach (GameObject a in b)
+		foreach (GameObject laddy in laddies)
 		{
-			Vector3 p = a.transform.position;
+			Vector3 laddyPos = laddy.transform.position;
 			
 			
-			if (Vector3.Distance(p, myTransform.position) < rayRange)
+			if (Vector3.Distance(laddyPos, myTransform.position) < rayRange)
 			{
-				Vector3 temp = p - fwd;
+				Vector3 toLaddy = laddyPos - rayStart;
 			
-				if (Physics.Raycast(fwd, temp, out hit, rayRange, layerMask))
+				if (Physics.Raycast(rayStart, toLaddy, out hit, rayRange, layerMask))
 				{
 
 					if(hit.transform.tag == "Laddy")

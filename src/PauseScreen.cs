@@ -395,8 +395,8 @@ public class PauseScreen : MonoBehaviour {
 	/// Draws the texture, then returns true on every OnGUI call while the left button is held over
 	/// the rect, not once per click. The actions it triggers are safe to repeat.
 	/// </summary>
-	public bool IsPressed(Rect rect, Texture2D text){
-		GUI.DrawTexture(rect, text);
+	public bool IsPressed(Rect rect, Texture2D texture){
+		GUI.DrawTexture(rect, texture);
 		return Input.GetMouseButton(0) && rect.Contains(Event.current.mousePosition);
 	}
 	public void ResetValues(){

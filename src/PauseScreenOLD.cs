@@ -76,25 +76,25 @@ public class PauseScreenOLD : MonoBehaviour
 		
 			GUI.color = Color.red;
 			//Vol min slider which can move between 0 and volMax-20
-			int[] volMinVals = createSlider (100,volMinBar, volMinMouseDown, 0, volMaxBar-20);		
-			volMinBar = volMinVals[0];
-			volMinMouseDown = volMinVals[1] != 0;
+			int[] sliderVals = createSlider (100,volMinBar, volMinMouseDown, 0, volMaxBar-20);		
+			volMinBar = sliderVals[0];
+			volMinMouseDown = sliderVals[1] != 0;
 		
 			//Vol max slider which can be between volMin+20 and 500
-			volMinVals = createSlider(100,volMaxBar, volMaxMouseDown, volMinBar+20, 500);
-			volMaxBar = volMinVals[0];
-			volMaxMouseDown = volMinVals[1] != 0;
+			sliderVals = createSlider(100,volMaxBar, volMaxMouseDown, volMinBar+20, 500);
+			volMaxBar = sliderVals[0];
+			volMaxMouseDown = sliderVals[1] != 0;
 		
 			GUI.color = Color.grey;
 			//low pitch slider, from min30 to medPitchBar-20
-			volMinVals = createSlider (300, lowPitchBar, lowMouseDown, 30, medPitchBar-20);
-			lowPitchBar = volMinVals[0];
-			lowMouseDown = volMinVals[1] != 0;
+			sliderVals = createSlider (300, lowPitchBar, lowMouseDown, 30, medPitchBar-20);
+			lowPitchBar = sliderVals[0];
+			lowMouseDown = sliderVals[1] != 0;
 		
 			//med pitch slider, from lowPitchBar+20 to barMax-20
-			volMinVals = createSlider (300, medPitchBar, medMouseDown, lowPitchBar+20, barMax-20);
-			medPitchBar = volMinVals[0];
-			medMouseDown = volMinVals[1] != 0;
+			sliderVals = createSlider (300, medPitchBar, medMouseDown, lowPitchBar+20, barMax-20);
+			medPitchBar = sliderVals[0];
+			medMouseDown = sliderVals[1] != 0;
 		
 			if(GUI.Button(new Rect(200, 400, 80, 20), "Resume"))
 			{
