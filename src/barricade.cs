@@ -5,10 +5,6 @@ public class barricade : MonoBehaviour {
 
 	private bool done;
 
-	public barricade() {
-
-	}
-
 	// Use this for initialization
 	public void Start () {
 		renderer.enabled=false;

@@ -3,10 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class cutsceneCamera : MonoBehaviour {
 
-	public cutsceneCamera() {
-		
-	}
-	
 	public void Start() {
 		gameObject.active = false;
 	}

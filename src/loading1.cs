@@ -5,8 +5,6 @@ public class loading1 : MonoBehaviour {
 
 	public float startTime;
 
-	public loading1() {
-	}
 	// Use this for initialization
 	public void Start () {
 		startTime = Time.time;

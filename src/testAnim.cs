@@ -5,9 +5,6 @@ public class testAnim : MonoBehaviour {
 
 	public bool stunned;
 
-	public testAnim() {
-	
-	}
 	public void Start()
 	{
 		animation.Play("idle");

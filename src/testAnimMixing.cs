@@ -8,10 +8,6 @@ public class testAnimMixing : MonoBehaviour {
 	public bool armed=false;
 	public string @string;
 	
-	public testAnimMixing() {
-		
-	}
-	
 	public void Start() 
 {
 		
