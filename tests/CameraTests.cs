@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// job 20: mouse look
+// the mouse look
 public class CameraTests : SceneTest
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// job 23: cutscenes
+// the cutscenes
 public class CutsceneTests : SceneTest
 {
 	[Fact]

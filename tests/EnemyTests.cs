@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// jobs 11 to 17: the enemies
+// the enemies
 public class EnemyTests : SceneTest
 {
 	readonly GameObject cam;

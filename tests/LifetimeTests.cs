@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// job 25: lifetimes and props
+// lifetimes and props
 public class LifetimeTests : SceneTest
 {
 	[Fact]

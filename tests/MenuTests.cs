@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// jobs 1 to 3: the main menu, the pause menu and the old calibration overlay
+// the main menu, the pause menu and the old calibration overlay
 public class MenuTests : SceneTest
 {
 	// drags with the left button from one GUI x to another at a GUI y

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// jobs 18 to 22: the nerd, the player's movement, look and animation, the previews
+// the nerd, the player's movement, look and animation, the previews
 public class PlayerTests : SceneTest
 {
 	readonly GameObject cam, player;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// jobs 7 to 10 and the pulled door of job 25: the powers
+// the powers and the pulled door
 public class PowerTests : SceneTest
 {
 	readonly GameObject cam;

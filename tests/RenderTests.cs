@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// job 24: render helpers
+// the render helpers
 public class RenderTests : SceneTest
 {
 	[Fact]

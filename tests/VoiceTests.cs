@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// jobs 4 to 6 and the sounds of jobs 23 and 25
+// the voice, and the sounds of the cutscenes and props
 public class VoiceTests : SceneTest
 {
 	static MicMagic Listen(string wav)
