@@ -231,7 +231,7 @@ public class LadAIS : MonoBehaviour
 			}
 			myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
 			// Slides back at half a unit per second while facing the player.
-			myTransform.position = myTransform.position - myTransform.forward * 0.5f * Time.deltaTime;
+			myTransform.position -= myTransform.forward * 0.5f * Time.deltaTime;
 			pushed = false;
 		}
 		else if (playerVisible && laddyNearby)
@@ -246,7 +246,7 @@ public class LadAIS : MonoBehaviour
 				if (distanceToPlayer < throwDistance)
 					if (distanceToPlayer < retreatDistance)
 					{
-						myTransform.position = myTransform.position - myTransform.forward * moveSpeed * Time.deltaTime;
+						myTransform.position -= myTransform.forward * moveSpeed * Time.deltaTime;
 						animation.CrossFade("backpedal");
 					}
 					else
@@ -282,7 +282,7 @@ public class LadAIS : MonoBehaviour
 					}
 				else
 				{
-					myTransform.position = myTransform.position + myTransform.forward * moveSpeed * Time.deltaTime;
+					myTransform.position += myTransform.forward * moveSpeed * Time.deltaTime;
 					if (ladType == LADDY_RANGE)
 						animation.CrossFade("run");
 					else
@@ -297,7 +297,7 @@ public class LadAIS : MonoBehaviour
 			// Turns the look rotation half a turn so it faces away, then runs forward.
 			targetRotation *= Quaternion.Euler(0, 180, 0);
 			myTransform.rotation = Quaternion.Slerp(myTransform.rotation, targetRotation, rotationSpeed * Time.deltaTime);
-			myTransform.position = myTransform.position + myTransform.forward * runAwaySpeed * Time.deltaTime;
+			myTransform.position += myTransform.forward * runAwaySpeed * Time.deltaTime;
 			if (ladType == LADDY_RANGE)
 			{
 				animation.CrossFade("run");
@@ -355,7 +355,7 @@ public class LadAIS : MonoBehaviour
 			}
 			else
 			{
-				myTransform.position = myTransform.position + myTransform.forward * moveSpeed * Time.deltaTime;
+				myTransform.position += myTransform.forward * moveSpeed * Time.deltaTime;
 				if (isArmed)
 					animation.CrossFade("runArmed");
 				else if (ladType != LADDY_RANGE)

@@ -103,7 +103,7 @@ public class LadAIS2 : MonoBehaviour
 			if (distanceToPlayer < viewDistance)
 				if (distanceToPlayer < retreatDistance)
 				{
-					myTransform.position = myTransform.position - myTransform.forward * moveSpeed * Time.deltaTime;
+					myTransform.position -= myTransform.forward * moveSpeed * Time.deltaTime;
 					animation.CrossFade("backpedal");
 				}
 				else
@@ -120,7 +120,7 @@ public class LadAIS2 : MonoBehaviour
 				}
 			else
 			{
-				myTransform.position = myTransform.position + myTransform.forward * moveSpeed * Time.deltaTime;
+				myTransform.position += myTransform.forward * moveSpeed * Time.deltaTime;
 				animation.CrossFade("run");
 			}
 		}

@@ -107,7 +107,7 @@ public class LadAISWeird : MonoBehaviour
 			else
 			{
 				myTransform.rotation = Quaternion.Slerp(myTransform.rotation, Quaternion.LookRotation(target.position - myTransform.position), rotationSpeed * Time.deltaTime);
-				myTransform.position = myTransform.position + myTransform.forward * moveSpeed * Time.deltaTime;
+				myTransform.position += myTransform.forward * moveSpeed * Time.deltaTime;
 				animation.CrossFade("run");
 			}
 		else
