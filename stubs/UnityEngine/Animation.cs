@@ -76,9 +76,7 @@ namespace UnityEngine
 		{
 			foreach (AnimationState other in states.Values) other.enabled = false;
 			queue.Clear();
-			AnimationState s = this[name];
-			s.enabled = false;
-			Begin(s, 1);
+			Begin(this[name], 1);
 			return true;
 		}
 

@@ -173,7 +173,6 @@ namespace UnityEngine
 		public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI), Infinity = float.PositiveInfinity;
 
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp(t, 0, 1); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Log10(float f) { return (float)Math.Log10(f); }

@@ -14,7 +14,6 @@ namespace UnityEngine
 	{
 		public float radius = 0.5f;
 		public bool enabled { get; set; } = true;
-		public bool isTrigger;
 
 		internal float worldRadius
 		{
